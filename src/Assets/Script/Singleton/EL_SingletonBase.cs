@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+/// <summary>
+/// シングルトンオブジェクトのMonoBehaviour用基底
+/// </summary>
+
+public abstract class EL_SingletonBase : MonoBehaviour {
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class ActionAddCoin : MonoBehaviour {
+
+	public Transform coinPrefab;
+	public Transform[] coinPrefabs;
+	public int[] dicePer;
+	public Transform effObj;
+	public bool isBigPoint = false;
+	public int addCoinCount;
+	private int addedCount;
+	
+	// Use this for initialization
+	void Start () {
+		addedCount = 0;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		Vector3 addPos;
+		addPos.x = 0;
+		addPos.y = 0;
+		addPos.z = Random.Range( 0f, -2f );
+		for ( int i = addedCount ; i < addCoinCount ; ++i ) {
+			Vector3 position = addPos;
+			if ( addCoinCount == 1 || 4 < addCoinCount ) {
+				position += CoinPoint.getRandomCoinPoint().transform.position;
+			} else {
+				position += CoinPoint.getCoinPoint(i).transform.position;
+			}
+			if ( isBigPoint == true ) {
+				position = CoinPoint.getCoinPointBig().transform.position;
+			}
+			
+			Transform mytransform = null ;
+
+			if ( coinPrefabs.Length == 0 ) {
+				mytransform = (Transform)Instantiate( coinPrefab, position, transform.rotation );
+			}else{
+				mytransform = (Transform)Instantiate( coinPrefabs[Util.dice(dicePer)], position, transform.rotation );
+			}
+
+			if ( effObj != null ) {
+				Transform effObj2 = (Transform)Instantiate( effObj );
+				effObj2.parent = mytransform;
+				effObj2.localPosition = Vector3.zero;
+				effObj2.localScale = Vector3.one;
+			}
+			SpawnedObjectManager.addCoinList( mytransform.gameObject );
+			++addedCount;
+			if ( addedCount < addCoinCount ) {
+				break;
+			}
+		}
+		if ( addedCount >= addCoinCount ) {
+			Destroy( this.gameObject );
+		}
+	}
+}

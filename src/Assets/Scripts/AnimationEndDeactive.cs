@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class AnimationEndDeactive : MonoBehaviour
+{
+	Animation mAnimation;
+
+	public bool RunGC;
+
+	// Use this for initialization
+	void Start () {
+		mAnimation = animation;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(mAnimation.isPlaying) return;
+		
+		if(RunGC)
+		{
+			Resources.UnloadUnusedAssets();
+			System.GC.Collect();
+		}
+		
+		gameObject.SetActiveRecursively(false);
+	}
+}

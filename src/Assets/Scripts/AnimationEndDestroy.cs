@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class AnimationEndDestroy : MonoBehaviour
+{
+	Animation mAnimation;
+	
+	// Use this for initialization
+	void Start () {
+		mAnimation = animation;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(mAnimation.isPlaying) return;
+
+		gameObject.SetActiveRecursively(false);
+	}
+}

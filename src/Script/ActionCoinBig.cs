@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class ActionCoinBig : MonoBehaviour {
+	public Transform coinBigPrefab;
+
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if ( BigCoinState.isThrow() == true ) {
+			Transform mytransform = (Transform)Instantiate( coinBigPrefab, CoinPoint.getCoinPointBig().transform.position, coinBigPrefab.transform.rotation );
+			SpawnedObjectManager.addCoinList( mytransform.gameObject );
+			BigCoinState.setThrowNG();
+			Destroy( this.gameObject );
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EatPointSpawner : MonoBehaviour {
+	public GameObject eatParticle;
+	public GameObject sound;
+}

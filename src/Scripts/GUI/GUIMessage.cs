@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GUIMessage
+{
+	public MESSAGETYPE MessageId;
+	public int AttributeId;
+
+}
