@@ -4,6 +4,8 @@ public class FeelingObjectCtrl : MonoBehaviour {
 	public enum KIND {
 		ANGER = 0,
 		LOVE,
+		GOODJOB,
+		NG,
 
 		NUM,
 	}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Util = Common.Util;
 
 public class KumaActionManager : MonoBehaviour {
 

@@ -43,7 +43,7 @@ public class Auto : MonoBehaviour {
 				}
 			}
 			if(Data.GetCurrentStage() != Data.GetLatestUnlockStageNum()) {
-				StageManager.ReqChangeStage(Data.GetLatestUnlockStageNum());
+				StageManager.ReqChangeStage(Data.GetLatestUnlockStageNum(), true);
 			}
 			
 

@@ -25,7 +25,7 @@ public class HitKumaCollider : MonoBehaviour {
 				int[] percents = new int[]{25,75};
 				if(Util.dice(percents) == 0){
 					FeelingMan.ReqStart(FeelingObjectCtrl.KIND.ANGER);
-					manager.InterruptAction(KumaActionManager.Actions.Pain, 1000);
+					manager.InterruptAction(KumaActionManager.Actions.Pain, 1000, false);
 				}
 			}
 		}

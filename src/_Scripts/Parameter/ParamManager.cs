@@ -249,13 +249,13 @@ public class ParamManager : MonoBehaviour {
 		return SlotParam;
 	}
 
-	public static SlotPanel GetSlotPanel(SlotParameter.SLOT_KIND kind)
+	public static SlotPanel GetSlotPanel(SLOT_KIND kind)
 	{
 		if(SlotParam == null) return null;
 		return SlotParam.GetPanelParam(kind);
 	}
 
-	public static GameObject GetSlotAction(SlotParameter.ACTION_KIND kind)
+	public static GameObject GetSlotAction(ACTION_KIND kind)
 	{
 		if(SlotParam == null) return null;
 		return SlotParam.GetActionObject(kind);

@@ -1,0 +1,72 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// GUIの実装 (旧型パネルとコレクションリストの配置)
+/// </summary>
+public partial class GUIManager
+{
+	/// <summary>
+	/// 旧型パネルを探し、コレクションリスト(おどり、おかし)のアイテムを配置する
+	/// </summary>
+	private void DeployCollectionListItem()
+	{
+		// パネル
+		PanelManager = GameObject.Find("UIPanelManager").GetComponent<UIPanelManager>();
+		CollectionPanel = PanelManager.transform.Find("GUICollection").gameObject;
+		HelpPanel = PanelManager.transform.Find("GUIHelp").gameObject;
+		OptionPanel = PanelManager.transform.Find("GUIOption").gameObject;
+		HelpScrollList = HelpPanel.GetComponentInChildren<UIScrollList>();
+		HelpItem = new GameObject[HelpItemPrefab.Length];
+
+		// プレハブ
+		DanceHeaderPrefab = (GameObject)Resources.Load("Collection/DanceHeader", typeof(GameObject));
+		PrizeHeaderPrefab = (GameObject)Resources.Load("Collection/PrizeHeader", typeof(GameObject));
+		DanceItemList = (GameObject)Resources.Load("Collection/DanceItemList", typeof(GameObject));
+
+		UIScrollList list = CollectionPanel.GetComponentInChildren<UIScrollList>();
+
+		// おどり: 一行に DanceItemListButtonRowCount 個
+		GameObject header = (GameObject)Instantiate(DanceHeaderPrefab);
+		mDancePercent = header.GetComponentInChildren<SpriteText>();
+		list.AddItem(header);
+
+		DanceListItemButtonList = new DanceListItemButton[ParamEditor.DanceList.Length];
+		GameObject row = null;
+		for (int i = 0; i < DanceListItemButtonList.Length; i++) {
+			int column = i % DanceItemListButtonRowCount;
+			if (column == 0) {
+				row = (GameObject)Instantiate(DanceItemList);
+				list.AddItem(row);
+			}
+			GameObject refer = (GameObject)Instantiate(DanceItemButton);
+			refer.transform.parent = row.transform;
+			refer.transform.localPosition = new Vector3(DanceItemListButtonOffsetX + DanceItemListButtonDeltaX * column, 0.0f, 0.0f);
+
+			UIButton button = refer.GetComponent<UIButton>();
+			button.Data = i;
+			button.SetInputDelegate(onPressDanceItem);
+			DanceListItemButtonList[i] = refer.GetComponent<DanceListItemButton>();
+		}
+
+		// おかし: 3つずつ
+		header = (GameObject)Instantiate(PrizeHeaderPrefab);
+		mPrizePercent = header.GetComponentInChildren<SpriteText>();
+		list.AddItem(header);
+
+		PrizeListItemList = new PrizeListItem[ParamEditor.PrizeList.Length / 3];
+		for (int i = 0; i < PrizeListItemList.Length; i++) {
+			GameObject refer = (GameObject)Instantiate(PrizeListItemPrefab);
+			list.AddItem(refer);
+
+			PrizeListItem item = refer.GetComponent<PrizeListItem>();
+			for (int j = 0; j < 3; j++) {
+				item.thumb[j].Data = i * 3 + j;
+				item.thumb[j].SetInputDelegate(onPressPrizeItem);
+			}
+			PrizeListItemList[i] = item;
+		}
+	}
+}
