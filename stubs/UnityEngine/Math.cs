@@ -10,6 +10,7 @@ public struct Vector2 {
 	public float sqrMagnitude { get { return x * x + y * y; } }
 	public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 	public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+	public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 	public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 	internal static bool Same(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
 	public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
@@ -186,7 +187,8 @@ public struct Rect {
 
 // An axis-aligned box in world space (Collider.bounds).
 public struct Bounds {
-	internal Vector3 center, extents;
+	public Vector3 center;
+	internal Vector3 extents;
 	internal Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 	public Vector3 size { get { return extents * 2; } }
 	public Vector3 min { get { return center - extents; } }
