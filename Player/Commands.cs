@@ -46,7 +46,7 @@ static class Commands {
 		Collider col = g.collider;
 		Vector3 at = col != null ? col.bounds.center : g.transform.position;
 		Camera cam = null;
-		foreach (Camera c in (Camera[])UnityEngine.Object.FindObjectsOfType(typeof(Camera)))
+		foreach (Camera c in Cameras())
 			if ((c.cullingMask & (1 << g.layer)) != 0 && (cam == null || c.depth > cam.depth)) cam = c;
 		if (cam == null) return Missing(name);
 		Vector3 p = cam.WorldToScreenPoint(at);
@@ -73,16 +73,22 @@ static class Commands {
 		Host.Frame();
 	}
 
-	// one line per active text: path/of/object: text
+	// one line per active text that a camera shows: path/of/object: text
 	static void Show() {
+		Camera[] cams = Cameras();
 		foreach (GameObject g in Host.AllObjects) {
-			if (!g.activeInHierarchy) continue;
+			if (!g.activeInHierarchy || !Array.Exists(cams, c => Sees(c, g))) continue;
 			foreach (Component c in g.GetComponents<Component>()) {
 				string text = c is exSpriteFont ? ((exSpriteFont)c).text : c is SpriteText ? ((SpriteText)c).Text
 					: c is GUIText ? ((GUIText)c).text : c is UIButton ? ((UIButton)c).Text : null;
 				if (!string.IsNullOrEmpty(text)) Console.WriteLine(Path(g.transform) + ": " + text.Replace("\n", "\\n"));
 			}
 		}
+	}
+	static Camera[] Cameras() { return Array.ConvertAll(UnityEngine.Object.FindObjectsOfType(typeof(Camera)), o => (Camera)o); }
+	static bool Sees(Camera c, GameObject g) {
+		Vector3 v = c.WorldToViewportPoint(g.transform.position);
+		return (c.cullingMask & (1 << g.layer)) != 0 && v.z > 0 && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
 	}
 	static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 }

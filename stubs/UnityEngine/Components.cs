@@ -258,7 +258,7 @@ public sealed class GUITexture : Behaviour {
 public sealed class Material : Object {
 	public Color color = Color.white;
 	public Texture mainTexture;
-	internal Material() {}
+	public Material() {}
 }
 
 public class Texture : Object {}

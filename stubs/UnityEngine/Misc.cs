@@ -99,7 +99,7 @@ public static class PlayerPrefs {
 
 public static class Resources {
 	static Dictionary<string, Object> blanks = new Dictionary<string, Object>();
-	public static Object Load(string path) { return Load(path, typeof(GameObject)); }
+	public static Object Load(string path) { return Load(path, typeof(Object)); }
 	// what the host registered under the path, else a blank asset of the type named after the path's last part
 	public static Object Load(string path, Type systemTypeInstance) {
 		Object o;

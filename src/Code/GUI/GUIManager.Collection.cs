@@ -18,7 +18,7 @@ public partial class GUIManager
 		CollectionPanel = PanelManager.transform.Find("GUICollection").gameObject;
 		HelpPanel = PanelManager.transform.Find("GUIHelp").gameObject;
 		OptionPanel = PanelManager.transform.Find("GUIOption").gameObject;
-		HelpScrollList = HelpPanel.GetComponentInChildren<UIScrollList>();
+		HelpScrollList = HelpPanel.transform.Find("HelpList").GetComponent<UIScrollList>();
 		HelpItem = new GameObject[HelpItemPrefab.Length];
 
 		// プレハブ
@@ -26,7 +26,7 @@ public partial class GUIManager
 		PrizeHeaderPrefab = (GameObject)Resources.Load("Collection/PrizeHeader", typeof(GameObject));
 		DanceItemList = (GameObject)Resources.Load("Collection/DanceItemList", typeof(GameObject));
 
-		UIScrollList list = CollectionPanel.GetComponentInChildren<UIScrollList>();
+		UIScrollList list = CollectionPanel.transform.Find("CollectionList").GetComponent<UIScrollList>();
 
 		// おどり: 一行に DanceItemListButtonRowCount 個
 		GameObject header = (GameObject)Instantiate(DanceHeaderPrefab);

@@ -62,7 +62,7 @@ public static class Property
 		Property.logging = false;
 		Property.logfile = "dance.log";
 		Property.language = SystemLanguage.English;
-		Property.targetLanguage = SystemLanguage.English;
+		Property.targetLanguage = SystemLanguage.Japanese;
 		Property.LanguageIndex = 1;
 		Property.skipop = false;
 		Property.combo = false;
@@ -93,6 +93,7 @@ public static class Property
 		{
 			Property.SAVE_VERSION = "9999";
 			Property.language = Application.systemLanguage;
+			Property.LanguageIndex = (Property.language == Property.targetLanguage) ? 0 : 1;
 			Property.logging = false;
 			Property.skipop = false;
 			Property.combo = false;
