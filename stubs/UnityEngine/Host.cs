@@ -102,7 +102,13 @@ public static class Host {
 		HashSet<GameObject> off = new HashSet<GameObject>(tree.FindAll(g => !g.activeInHierarchy));
 		if (off.Count > 0) foreach (Coroutine c in coroutines) if (!Object.Dead(c.owner) && off.Contains(c.owner.go)) c.done = true;
 		if (loading) return;
-		foreach (GameObject g in tree) if (g.activeInHierarchy) foreach (Component c in g.comps.ToArray()) Awaken(c);
+		foreach (GameObject g in tree) if (g.activeInHierarchy) foreach (Component c in g.comps.ToArray()) {
+			bool enabling = c.awoken && !off.Contains(g);
+			Awaken(c);
+			// an Animation that plays automatically starts again when its object is enabled
+			Animation a = c as Animation;
+			if (a != null && enabling && a.playAutomatically && a.clip != null && !a.isPlaying) a.Play();
+		}
 	}
 
 	static void Kill(GameObject g) { g.destroyed = true; foreach (Component c in g.comps) c.destroyed = true; }
