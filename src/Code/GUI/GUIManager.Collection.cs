@@ -21,6 +21,12 @@ public partial class GUIManager
 		HelpScrollList = HelpPanel.transform.Find("HelpList").GetComponent<UIScrollList>();
 		HelpItem = new GameObject[HelpItemPrefab.Length];
 
+		// オプションのトグル (Option パネル): 保存された状態を表示する
+		OptionSEButton = FindOptionToggle("OptionSEButton", "SOUND_SE_MUTE");
+		OptionBGMButton = FindOptionToggle("OptionBGMButton", "SOUND_BGM_MUTE");
+		OptionVibeButton = FindOptionToggle("OptionVibeButton", "SOUND_VIBE_MUTE");
+		OptionWakeLockButton = FindOptionToggle("OptionWakeLockButton", "WAKE_LOCK");
+
 		// プレハブ
 		DanceHeaderPrefab = (GameObject)Resources.Load("Collection/DanceHeader", typeof(GameObject));
 		PrizeHeaderPrefab = (GameObject)Resources.Load("Collection/PrizeHeader", typeof(GameObject));
@@ -68,5 +74,19 @@ public partial class GUIManager
 			}
 			PrizeListItemList[i] = item;
 		}
+	}
+
+	/// <summary>
+	/// Option パネルのトグルを探し、保存された状態 (1 = Off) にする
+	/// </summary>
+	private UIStateToggleBtn FindOptionToggle(string name, string key)
+	{
+		UIStateToggleBtn toggle = Option.transform.Find(name).GetComponent<UIStateToggleBtn>();
+		if (PlayerPrefs.GetInt(Property.SaveVersion() + key, 0) == 1) {
+			toggle.SetToggleState("Off");
+		} else {
+			toggle.SetToggleState("On");
+		}
+		return toggle;
 	}
 }
