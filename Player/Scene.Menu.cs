@@ -87,13 +87,11 @@ static partial class Scene {
 		Text("SpeakerGetText", speaker, 0, -30);
 		Text("NoteText", row, 0, -420);
 		ShopListObj obj = Add<ShopListObj>(row);
-		obj.m_ButtonList = new GameObject[2];
 		string[] buy = { "FeverCandyBuyButton", "SpeakerBuyButton" };
 		for (int i = 0; i < 2; i++) {
 			UIButton b = Control<UIButton>(buy[i], row, 170, -95 - 200 * i);
 			b.scriptWithMethodToInvoke = Gui;
 			b.methodToInvoke = "onPressShopButton";
-			obj.m_ButtonList[i] = b.gameObject;
 		}
 		shop.p_ShopListObj = Prefab(obj);
 		shop.p_ShopListCount = 1;
