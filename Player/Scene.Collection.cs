@@ -24,7 +24,7 @@ static partial class Scene {
 		BuildFoods();
 		BuildStages();
 
-		// map pieces (ActionAddPiece): the tray reads the name Piece<stage*1000+n> of what enters it, so the collider is on
+		// map pieces (ActionAddPiece drops them where sweets drop): the tray reads the name Piece<stage*1000+n> of what enters it, so the collider is on
 		// the piece's root; its shape map_p<n> has none
 		GameObject piece = Obj("Piece");
 		piece.layer = PushObject;
@@ -36,6 +36,10 @@ static partial class Scene {
 			Add<Renderer>(shape);
 			Host.AddResource("Piece/map_p" + i.ToString("D3"), shape);
 		}
+		if (GameObject.Find("SweetsSpawnPoint") == null) Obj("SweetsSpawnPoint", null, 0, 6, 0);
+		// a piece in the tray shows PIECE and the map piece tutorial, which first asks whether the sweets one plays
+		if (Gui.TutPrize == null) Gui.TutPrize = Tutorial("TutPrize", FacePanel);
+		if (Gui.TutMapPiece == null) Gui.TutMapPiece = Tutorial("TutMapPiece", FacePanel);
 
 		// the dance preview: the main camera goes from GameCamera (the play view) to PreViewCamera and back; the name shown
 		if (GameObject.Find("GameCamera") == null) Obj("GameCamera", null, 0, 9, -7).transform.rotation = MainCamera.transform.rotation;

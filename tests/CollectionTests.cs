@@ -1,0 +1,126 @@
+// J12-J17: the collection menu and its screens (costumes, dances, sweets, stages), costume exp and unlocks, map pieces.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class CollectionTests {
+	// a new game with these saved keys (9999_ prefix, int values) added
+	static Game With(params string[] keys) {
+		Game game = new Game();
+		string text = "";
+		for (int i = 0; i < keys.Length; i += 2) text += "i\t9999_" + keys[i] + "\t" + keys[i + 1] + "\n";
+		File.WriteAllText(game.Prefs, text);
+		return game;
+	}
+
+	[Fact]
+	public void CollectionMenuShowsTheRates() {
+		Game game = new Game();
+		string screen = game.Run("wait 8; tap CollectionButton; wait 1; show");
+		Assert.Contains("CollectionLast/Costume/CostumeGaugeText: 5%", screen);	// 1 of 20 worn
+		Assert.Contains("CollectionLast/Dance/DanceGaugeText: 2%", screen);		// 1 of 40
+		Assert.Contains("CollectionLast/Food/FoodGaugeText: 0%", screen);
+		Assert.Contains("CollectionLast/Stage/StageGaugeText: 20%", screen);	// 1 of 5
+		Assert.DoesNotContain("Exception", game.Errors);
+	}
+
+	[Fact]
+	public void CostumeListLockAndWear() {
+		Game game = With("UNLOCK_CLOTHE1", "1", "UNLOCK_CLOTHE_LEVEL_1", "2");
+		string screen = game.Run("wait 8; tap Costume; wait 1; tap Lock05; wait 1; show; tap Close; wait 1; tap obj01; wait 1; show; "
+			+ "tap CostumeDialogButton; wait 3; show; tap SpawnerPointBase; wait 3; show; quit");
+		Assert.Contains("obj00/CostumeButton/ButtonText: Wearing", screen);
+		Assert.Contains("obj01/CostumeText: Pajamas", screen);
+		Assert.Contains("obj01/CostumeGauge/GaugeP: Lv.3", screen);
+		Assert.Contains("obj02/CostumeText: Secret Costume No.3", screen);
+		Assert.Contains("LockDialog/LockText: Raise \"Secret Costume No.5\" to Lv. MAX", screen);
+		Assert.Contains("CostumeDialog/TitleName: Pajamas", screen);
+		Assert.Contains("CostumeDialog/CostumeDialogButton/ButtonText: Wear", screen);
+		Assert.Contains("DanceName/DanceNameText: Pajamas", screen);		// the costume's dance is previewed
+		Assert.Contains("FacePanel/TextClothLevel: 3", screen);			// the HUD after the preview (it was 1)
+		Assert.Equal("1", game.Saved("9999_CURRENT_CLOTHE"));
+		Assert.DoesNotContain("Exception", game.Errors);
+	}
+
+	[Fact]
+	public void CostumeExpReachesMaxAndUnlocksTheNext() {
+		// costume 0 at Lv.4 with 9 of 10 exp: one coin paid out tops it; costume 1 asks for costume 0 at MAX
+		Game game = With("UNLOCK_CLOTHE_LEVEL_0", "3", "UNLOCK_CLOTHE_EXP0", "9");
+		string screen = game.Run("wait 8; move Coin(Clone) 0 2 -7; wait 1; show; wait 4; show; tap Costume; wait 1; show; quit");
+		Assert.Contains("MessageCOSTUME_MAX/Label", screen);
+		Assert.Contains("MessageNEW_COSTUME/Label", screen);
+		Assert.Contains("FacePanel/TextClothLevel:  MAX", screen);
+		Assert.Contains("obj01/CostumeText: Pajamas", screen);
+		Assert.Contains("obj01/New/Label: NEW", screen);
+		Assert.Equal("4", game.Saved("9999_UNLOCK_CLOTHE_LEVEL_0"));
+		Assert.Equal("1", game.Saved("9999_UNLOCK_CLOTHE1"));
+		Assert.Null(game.Saved("9999_UNLOCK_CLOTHE2"));
+		Assert.DoesNotContain("Exception", game.Errors);
+	}
+
+	[Fact]
+	public void DanceListAndPreview() {
+		Game game = new Game();
+		string screen = game.Run("wait 8; tap Dance; wait 1; show; tap obj01; wait 1; tap obj00; wait 3; show");
+		Assert.Contains("obj00/DanceText: Kuma Dance 1", screen);
+		Assert.Contains("obj01/DanceText: ???", screen);
+		Assert.Contains("obj20/DanceText: Natural Dance", screen);	// the worn costume's dance
+		Assert.Contains("GUIDance/GaugeText: 2%", screen);
+		Assert.Contains("DanceName/DanceNameText: Kuma Dance 1", screen);	// a locked one (obj01) is not taken
+		Assert.DoesNotContain("Exception", game.Errors);
+	}
+
+	[Fact]
+	public void FoodListAndDetail() {
+		Game game = With("sweets3", "2");
+		string screen = game.Run("wait 8; tap Food; wait 1; tap FoodBg_obj04; wait 1; tap FoodBg_obj03; wait 1; show");
+		Assert.Contains("FoodBg_obj03/FoodFrame_obj03/FoodText: Strawberry Donut", screen);
+		Assert.Contains("FoodBg_obj03/FoodSum_obj03: x 2", screen);
+		Assert.Contains("FoodBg_obj04/FoodFrame_obj04/FoodText: ???", screen);
+		Assert.Contains("obj01/StarFrame/Text: Long coins come more often (+10%)", screen);
+		Assert.Contains("FoodDialog/TitleName: Strawberry Donut", screen);
+		Assert.Contains("FoodDialog/DescriptionText: A tasty Strawberry Donut.", screen);
+		Assert.Contains("FoodDialog/FoodCountText: 2", screen);
+		Assert.Contains("FoodDialog/DialogRewardText: Long coins come more often (+10%)", screen);
+		Assert.DoesNotContain("Exception", game.Errors);
+	}
+
+	[Fact]
+	public void StageListShowsPieces() {
+		Game game = new Game();
+		string screen = game.Run("wait 8; tap Stage; wait 1; show");
+		Assert.Contains("obj00/StageText: Sweets Forest", screen);
+		Assert.Contains("obj00/StageNumText: 12/12", screen);
+		Assert.Contains("obj01/StageText: Stage2", screen);
+		Assert.Contains("obj01/StageNumText: 8/12", screen);
+		Assert.Contains("GUIStage/GaugeText: 20%", screen);
+		Assert.DoesNotContain("Exception", game.Errors);
+	}
+}
+
+// J12's rule in process (a piece reaches the scene only through the slot, at random): PieceState keeps the pieces; the
+// twelfth unlocks the stage. Stage 4 is the last, so no next stage's map is loaded. PlayerPrefs are the process's own.
+[CollectionDefinition("prefs in process", DisableParallelization = true)]
+public class PrefsInProcess {
+}
+
+[Collection("prefs in process")]
+public class PieceRuleTests {
+	[Fact]
+	public void TheTwelfthPieceUnlocksTheStage() {
+		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "endance-" + Guid.NewGuid().ToString("N") + ".txt"));
+		Host.ResetPlayerPrefs();
+		for (int n = 0; n < 11; n++) PieceState.AddPiece(4, n);
+		PieceState.AddPiece(4, 3);
+		Assert.Equal(11, PieceState.GetPieceCount(4));
+		Assert.False(Data.GetStageUnlock(4));
+		PieceState.AddPiece(4, 11);
+		Assert.True(Data.GetStageUnlock(4));
+		Assert.True(Data.IsNewStage(4));
+		Assert.True(Data.IsStagePieceComplete(4, 11));
+		Data.SetNewStage(4);
+		PieceState.AddPiece(4, 11);		// an unlocked stage takes no more pieces
+		Assert.False(Data.IsNewStage(4));
+	}
+}
