@@ -24,13 +24,15 @@ static partial class Scene {
 		BuildFoods();
 		BuildStages();
 
-		// map pieces (ActionAddPiece drops them where sweets drop): the tray reads the name Piece<stage*1000+n> of what enters it, so the collider is on
-		// the piece's root; its shape map_p<n> has none
-		GameObject piece = Obj("Piece");
-		piece.layer = PushObject;
-		Add<Rigidbody>(piece);
-		Box(piece, 0.8f, 0.2f, 0.8f);
-		Host.AddResource("Piece/Piece", piece);
+		// map pieces (ActionAddPiece drops them where sweets drop): the tray reads the name Piece<stage*1000+n> of what
+		// enters it, so the collider is on the piece's root (unless the slot part made it); its shape map_p<n> has none
+		if (((GameObject)Resources.Load("Piece/Piece")).GetComponent<Collider>() == null) {
+			GameObject piece = Obj("Piece");
+			piece.layer = PushObject;
+			Add<Rigidbody>(piece);
+			Box(piece, 0.8f, 0.2f, 0.8f);
+			Host.AddResource("Piece/Piece", piece);
+		}
 		for (int i = 0; i < StageParameter.pieceCount; i++) {
 			GameObject shape = Obj("map_p" + i.ToString("D3"));
 			Add<Renderer>(shape);
