@@ -19,10 +19,10 @@ static partial class Scene {
 			typeof(GUIManager).GetField(kinds[i] + "Gauge").SetValue(Gui, Obj(kinds[i] + "Gauge", b, 0, -20));
 			typeof(GUIManager).GetField(i == 3 ? "StageeGaugeText" : kinds[i] + "GaugeText").SetValue(Gui, Text(kinds[i] + "GaugeText", b, 70));
 		}
-		BuildCostumes();
-		BuildDances();
-		BuildFoods();
-		BuildStages();
+		BuildCostumeScreen();
+		BuildDanceScreen();
+		BuildFoodScreen();
+		BuildStageScreen();
 
 		// map pieces (ActionAddPiece drops them where sweets drop): the tray reads the name Piece<stage*1000+n> of what
 		// enters it, so the collider is on the piece's root (unless the slot part made it); its shape map_p<n> has none
@@ -108,7 +108,7 @@ static partial class Scene {
 
 	// costumes: 20 in 4 x 5; an item has its name, wear button text, level and exp gauge, NEW sign, and a Lock that opens
 	// the unlock conditions; the dialog shows the costume's model and wears it
-	static void BuildCostumes() {
+	static void BuildCostumeScreen() {
 		GameObject gauge;
 		exSpriteFont rate;
 		GUICostume panel = CollectionPanel<GUICostume>("GUICostume", out gauge, out rate);
@@ -122,8 +122,7 @@ static partial class Scene {
 		item.m_TextureCostume = Add<exSprite>("CostumeTexture", it, 0, 15);
 		Text("CostumeText", it, 0, 48);
 		Label("New", it, 40, 60, "NEW");
-		Add<exSprite>("CostumeButton", it, 0, -22);
-		Text("ButtonText", it.transform.Find("CostumeButton").gameObject);
+		Text("ButtonText", Add<exSprite>("CostumeButton", it, 0, -22).gameObject);
 		GameObject bar = Obj("CostumeGauge", it, 0, -50);
 		Text("GaugeP", bar, -30);
 		item.m_TextureGauge = Add<exSprite>("Bar", bar, 20);
@@ -148,7 +147,7 @@ static partial class Scene {
 	}
 
 	// dances: 40 in 4 x 10, the name or ??? (locked: no collider); a tap previews the dance
-	static void BuildDances() {
+	static void BuildDanceScreen() {
 		GameObject gauge;
 		exSpriteFont rate;
 		GUIDance panel = CollectionPanel<GUIDance>("GUIDance", out gauge, out rate);
@@ -165,7 +164,7 @@ static partial class Scene {
 
 	// sweets: 20 rows of 3 flavours and the set's reward; a sweet's box FoodBg_objNN (no collider while unseen) opens the
 	// dialog with its model, name, description, count and reward
-	static void BuildFoods() {
+	static void BuildFoodScreen() {
 		GameObject gauge;
 		exSpriteFont rate;
 		GUIFood panel = CollectionPanel<GUIFood>("GUIFood", out gauge, out rate);
@@ -203,7 +202,7 @@ static partial class Scene {
 
 	// stages: 5 rows with the name (Stage<n> until its 12 pieces are in), pieces N/12, the missing pieces, badge and NEW
 	// sign; a plain TweenMover screen, so it stays active and its list is made once, at the start
-	static void BuildStages() {
+	static void BuildStageScreen() {
 		GameObject gauge;
 		exSpriteFont rate;
 		TweenMover panel = CollectionPanel<TweenMover>("GUIStage", out gauge, out rate);
