@@ -87,7 +87,8 @@ static class Commands {
 	}
 	static Camera[] Cameras() { return Array.ConvertAll(UnityEngine.Object.FindObjectsOfType(typeof(Camera)), o => (Camera)o); }
 	static bool Sees(Camera c, GameObject g) {
-		Vector3 v = c.WorldToViewportPoint(g.transform.position);
+		Vector3 v = c.WorldToViewportPoint(g.transform.position), s = g.transform.lossyScale;
+		if (s.x == 0 || s.y == 0) return false;	// scaled away
 		return (c.cullingMask & (1 << g.layer)) != 0 && v.z > 0 && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
 	}
 	static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }

@@ -241,7 +241,7 @@ public sealed class Transform : Component, IEnumerable {
 	public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 	public Vector3 up { get { return rotation * Vector3.up; } }
 	internal Vector3 forward { get { return rotation * Vector3.forward; } }
-	internal Vector3 lossyScale { get { return par == null ? ls : Vector3.Scale(par.lossyScale, ls); } }
+	public Vector3 lossyScale { get { return par == null ? ls : Vector3.Scale(par.lossyScale, ls); } }
 	internal Vector3 TransformPoint(Vector3 p) { Vector3 v = lp + lr * Vector3.Scale(ls, p); return par == null ? v : par.TransformPoint(v); }
 	internal Vector3 InverseTransformPoint(Vector3 p) {
 		if (par != null) p = par.InverseTransformPoint(p);
