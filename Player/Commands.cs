@@ -24,6 +24,8 @@ static class Commands {
 			return true;
 		}
 		case "show": Show(); return true;
+		case "list": Scene.List(w[1]); return true;
+		case "seed": UnityEngine.Random.seed = (int)Num(w[1]); return true;
 		}
 		return false;
 	}

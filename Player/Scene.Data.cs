@@ -160,13 +160,13 @@ static partial class Scene {
 	}
 
 	// panels by SLOT_KIND; weights: misses 400, hits 480 of 880; the 3 reels are alike: CHERRY..NUM7 (9 planes, plane j = kind j+4)
-	// FEVER uses the COIN_CH slot of actionList: no other panel uses it, so it can hold the fever-coin drop (ActionAddCoin)
+	// FEVER drops the fever coin (FEVER_COIN)
 	static void BuildSlot(GameObject p) {
 		SlotParam = Add<SlotParameter>("SlotParam", p);
 		SlotParam.stockMax = 8;
 		int[] per = { 200, 100, 60, 40, 150, 60, 50, 40, 60, 40, 50, 10, 20 };
 		ACTION_KIND[] act = { ACTION_KIND.NONE, ACTION_KIND.NONE, ACTION_KIND.NONE, ACTION_KIND.NONE, ACTION_KIND.ADD_COIN, ACTION_KIND.COIN_BIG,
-			ACTION_KIND.LONG, ACTION_KIND.WALL, ACTION_KIND.ADD_FOOD, ACTION_KIND.ADD_PIECE, ACTION_KIND.COIN_CH, ACTION_KIND.COIN4, ACTION_KIND.COIN_CENTER4 };
+			ACTION_KIND.LONG, ACTION_KIND.WALL, ACTION_KIND.ADD_FOOD, ACTION_KIND.ADD_PIECE, ACTION_KIND.FEVER_COIN, ACTION_KIND.COIN4, ACTION_KIND.COIN_CENTER4 };
 		SlotParam.panels = new SlotPanel[per.Length];
 		for (int k = 0; k < per.Length; k++)
 			SlotParam.panels[k] = new SlotPanel { name = ((SLOT_KIND)k).ToString(), kind = (SLOT_KIND)k, successPer = per[k], actionKind = act[k] };
