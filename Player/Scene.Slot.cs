@@ -1,6 +1,7 @@
 // The scene's Slot part: the slot machine (SlotManager, three reels, stock lamps, sounds), the bonus actions (SlotParam's
 // actionList by ACTION_KIND, the tray's and the level-up messages' actions), the sweets (Resources Food/FoodNNN), the map
-// piece, and the start's `list` command. The machine stands behind the bear's stage, facing the main camera.
+// piece, the fever's GUI parts (FEVER message, combo, summary, candy dialog), and the start's `list` command.
+// The machine stands behind the bear's stage, facing the main camera.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -88,6 +89,28 @@ static partial class Scene {
 		Add<Rigidbody>(piece);
 		Box(piece, 0.8f, 0.2f, 0.8f);
 		Host.AddResource("Piece/Piece", piece);
+
+		// fever: the FEVER message's combo parts (hidden by Show, shown by ShowCountUp; the count is written by SetNumber, an
+		// animation event), the summary at the end, the combo's label
+		MessageFeverBg fm = Gui.FeverMessage.GetComponent<MessageFeverBg>();
+		fm.ComboBg = Add<exSprite>("ComboBg", Gui.FeverMessage, 0, -60).gameObject;
+		fm.comboTextEx = Text("ComboText", Gui.FeverMessage, 0, -60);
+		fm.ComboText = fm.comboTextEx.gameObject;
+		Text("Label", Gui.FeverComboComponet, 0, 0, "COMBO");
+		Gui.FeverEnd = Obj("FeverEnd", Messages, 0, -100);
+		Clips(Gui.FeverEnd, 3, "FeverEnd").playAutomatically = true;
+		Add<AnimationEndDeactive>(Gui.FeverEnd);
+		Text("Label", Gui.FeverEnd, 0, 40, "FEVER COINS");
+		Gui.FeverEndNum = Text("FeverEndNum", Gui.FeverEnd).gameObject;
+		Gui.FeverEnd.SetActiveRecursively(false);
+
+		// the fever candy dialog (shown by activating it): Yes uses a candy, No closes it
+		GameObject dialog = Gui.FeverCandyDialog;
+		dialog.transform.localPosition = Vector3.zero;
+		Text("Label", dialog, 0, 60, "FEVER CANDY?");
+		Button("Yes", dialog, -80, -40);
+		Button("No", dialog, 80, -40);
+		dialog.SetActiveRecursively(false);
 	}
 
 	// `list NAME`: each active object whose name starts with NAME: path, position, rotation, scale, "off" for a hidden

@@ -87,7 +87,7 @@ public class SlotTests {
 		// FOOD: a sweet at SweetsSpawnPoint; PIECE: a piece of the next stage; KUMA777: ActionCoin4's four coins; each spin ends within 10 s
 		Game game = new Game();
 		string o = game.Run(Field + Food + SlotCoin + "wait 10; " + Piece + SlotCoin + "wait 10; " + Kuma777 + SlotCoin + "wait 10; list Food; list Piece; list Coin");
-		Assert.Single(Lines(o, "Spawner/Food").Where(l => l.Contains(" (1.5, 7.5, 0) ")));
+		Assert.Single(Lines(o, "Spawner/Food"), l => l.Contains(" (1.5, 7.5, 0) "));
 		Assert.Matches(@"Spawner/Piece10(0[89]|1[01]) \(1.5, 7.5, 0\)", o);
 		Assert.Equal(4, AtCoinPoints(o).Length);
 		Assert.DoesNotContain("Exception", game.Errors);
