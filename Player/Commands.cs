@@ -34,16 +34,20 @@ static class Commands {
 	static Vector2 Center() { return new Vector2(Screen.width / 2, Screen.height / 2); }
 	static bool Missing(string name) { Console.WriteLine("no active object " + name); return true; }
 
-	// the last made active object of that name (a clone or a list item over its prefab's place)
-	static GameObject Active(string name) {
-		GameObject found = null;
-		foreach (GameObject g in Host.AllObjects) if (g.name == name && g.activeInHierarchy) found = g;
-		return found;
+	// the last made active object of that name (a clone or a list item over its prefab's place); on screen first
+	static GameObject Active(string name, bool onScreen = false) {
+		GameObject found = null, seen = null;
+		Camera[] cams = Cameras();
+		foreach (GameObject g in Host.AllObjects) if (g.name == name && g.activeInHierarchy) {
+			found = g;
+			if (onScreen && Array.Exists(cams, c => Sees(c, g))) seen = g;
+		}
+		return seen ?? found;
 	}
 
 	// touch the object where the camera that sees its layer shows it, hold 0.2 s, release
 	static bool Tap(string name) {
-		GameObject g = Active(name);
+		GameObject g = Active(name, true);
 		if (g == null) return Missing(name);
 		Collider col = g.collider;
 		Vector3 at = col != null ? col.bounds.center : g.transform.position;

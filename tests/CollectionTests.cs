@@ -128,7 +128,7 @@ public class PieceRuleTests {
 // J12 through the start: a slot spin seeded to PIECE drops the one piece stage 1 lacks (Piece1011); in the tray it is
 // kept and, the twelfth, unlocks the stage (NEW_STAGE); the next start lists the stage by name.
 public class PieceTests {
-	[Fact(Skip = "needs the slot part (seed command, SlotParameter.actionList[ADD_PIECE]): unskip once merged")]
+	[Fact]
 	public void TheTwelfthPieceInTheTrayUnlocksTheNextStage() {
 		Game game = new Game();
 		game.Run("wait 0.1; quit");
