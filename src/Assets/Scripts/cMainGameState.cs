@@ -363,6 +363,11 @@ public class cMainGameState
 			this.AttachSevenFl = false;
 			this.AttachSeven();
 		}
+		if (!this.m_UraModeOpenFlag && !LvState.getUraModeEnable() && KumaLvState.isUraModeActivatable() && SweetsState.isUraModeActivatable())
+		{
+			this.m_UraModeOpenFlag = true;
+			this.m_UraModeOpenTime = DateTime.Now;
+		}
 		if (this.m_UraModeOpenFlag && (DateTime.Now - this.m_UraModeOpenTime).Seconds >= 5)
 		{
 			this.m_UraModeOpenFlag = false;

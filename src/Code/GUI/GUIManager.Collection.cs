@@ -69,4 +69,15 @@ public partial class GUIManager
 			PrizeListItemList[i] = item;
 		}
 	}
+
+	/// <summary>
+	/// コレクションリストの末尾にアイテムを追加する (エンディング、裏モード)
+	/// </summary>
+	private GameObject AddCollectionItem(GameObject prefab)
+	{
+		GameObject refer = (GameObject)Instantiate(prefab);
+		refer.SetActiveRecursively(true);
+		CollectionPanel.transform.Find("CollectionList").GetComponent<UIScrollList>().AddItem(refer);
+		return refer;
+	}
 }

@@ -891,7 +891,7 @@ public partial class GUIManager : MonoBehaviour
 		}
 		else
         {
-			GameObject refer = (GameObject)Instantiate(UraModePrefab);
+			GameObject refer = AddCollectionItem(UraModePrefab);
 			UraModeStatus status = refer.GetComponent<UraModeStatus>();
 			uraModeStatusRef = status;
 			//ステータスを調整
@@ -903,7 +903,7 @@ public partial class GUIManager : MonoBehaviour
 			status.slider.methodToInvoke = "onChangeSliderValue";
 			status.text.Text = PlayerPrefs.GetFloat("URA_DANCE_SPEED", ParameterEditor.getUraModeDanceSpeed()[0]).ToString("f1");
 			
-			GameObject danceHead = (GameObject)Instantiate(UraHeaderPrefab);
+			GameObject danceHead = AddCollectionItem(UraHeaderPrefab);
 			mUraDanceLvText = danceHead.GetComponentInChildren<SpriteText>();
 			mUraDanceLvText.Text = "Lv "+(LvState.getUraModeLv(LvState.getLv()) + 1);
 			isUraModeCreated = true;
@@ -911,7 +911,7 @@ public partial class GUIManager : MonoBehaviour
 
 		//UraModeのEndingを追加。おやつは紐付かないよ。
 		if (LvState.isUraModeCompleted() && !isUraModeCompCreated) {
-			GameObject refer = (GameObject)Instantiate(UraEndingPrefab);
+			GameObject refer = AddCollectionItem(UraEndingPrefab);
 			isUraModeCompCreated = true;
 		}
 	}
@@ -1000,7 +1000,7 @@ public partial class GUIManager : MonoBehaviour
 
 		if (!isEnding) {
 			if (KumaLvState.getAchievementRate() == 1f && SweetsState.getAchievementRate() == 1f) {
-				GameObject refer = (GameObject)Instantiate(EndingPrefab);
+				GameObject refer = AddCollectionItem(EndingPrefab);
 				UIButton button = refer.transform.Find("EndingButton").GetComponentInChildren<UIListItem>();
 				string methodName = LvState.isUraModeCompleted()? "onPressStartUraEnding" : "onPressStartEnding";
 				button.methodToInvoke = methodName;
@@ -2050,6 +2050,10 @@ public partial class GUIManager : MonoBehaviour
 			Destroy(TutCollection);
 		}
 
+		this.startMenu();
+		state = GUISTATE.COLLECTION;
+		PanelManager.BringIn("GUICollection");
+		
 		this.assignAchieveList();
 		
 		this.assignUraModeStatus();

@@ -63,7 +63,7 @@ public class FeelingManager : MonoBehaviour
 		float displaytime = 10.0f;
 
 		m_LifeTime = displaytime;
-		if(kind == FeelingObjectCtrl.KIND.LOVE)
+		if(kind == FeelingObjectCtrl.KIND.ANGER || kind == FeelingObjectCtrl.KIND.NG)
 		{
 			m_LoveParticle.particleEmitter.ClearParticles();
 			m_LoveParticle.particleEmitter.emit = false;
