@@ -24,29 +24,20 @@ static partial class Scene {
 		BuildFoodScreen();
 		BuildStageScreen();
 
-		// map pieces (ActionAddPiece drops them where sweets drop): the tray reads the name Piece<stage*1000+n> of what
-		// enters it, so the collider is on the piece's root (unless the slot part made it); its shape map_p<n> has none
-		if (((GameObject)Resources.Load("Piece/Piece")).GetComponent<Collider>() == null) {
-			GameObject piece = Obj("Piece");
-			piece.layer = PushObject;
-			Add<Rigidbody>(piece);
-			Box(piece, 0.8f, 0.2f, 0.8f);
-			Host.AddResource("Piece/Piece", piece);
-		}
+		// map pieces' shapes (the piece itself is the slot part's)
 		for (int i = 0; i < StageParameter.pieceCount; i++) {
 			GameObject shape = Obj("map_p" + i.ToString("D3"));
 			Add<Renderer>(shape);
 			Host.AddResource("Piece/map_p" + i.ToString("D3"), shape);
 		}
-		if (GameObject.Find("SweetsSpawnPoint") == null) Obj("SweetsSpawnPoint", null, 0, 6, 0);
 		// a piece in the tray shows PIECE and the map piece tutorial, which first asks whether the sweets one plays
-		if (Gui.TutPrize == null) Gui.TutPrize = Tutorial("TutPrize", FacePanel);
-		if (Gui.TutMapPiece == null) Gui.TutMapPiece = Tutorial("TutMapPiece", FacePanel);
+		Gui.TutPrize = Tutorial("TutPrize", FacePanel);
+		Gui.TutMapPiece = Tutorial("TutMapPiece", FacePanel);
 
 		// the dance preview: the main camera goes from GameCamera (the play view) to PreViewCamera and back; the name shown
-		if (GameObject.Find("GameCamera") == null) Obj("GameCamera", null, 0, 9, -7).transform.rotation = MainCamera.transform.rotation;
-		if (GameObject.Find("PreViewCamera") == null) Obj("PreViewCamera", null, 0, 7, 2).transform.rotation = Quaternion.Euler(20, 0, 0);
-		if (Gui.DanceNameText == null) Gui.DanceNameText = Text("DanceNameText", Gui.DanceName);
+		Obj("GameCamera", null, 0, 9, -7).transform.rotation = MainCamera.transform.rotation;
+		Obj("PreViewCamera", null, 0, 7, 2).transform.rotation = Quaternion.Euler(20, 0, 0);
+		Gui.DanceNameText = Text("DanceNameText", Gui.DanceName);
 	}
 
 	// a collection screen (at x 1000 until Move) with its BackButton, gauge and rate text
