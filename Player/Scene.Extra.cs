@@ -76,7 +76,7 @@ static partial class Scene {
 		// EZ panels come in where they stand (the stand-in's BringIn only shows them): the manager sits on the screen
 		Transform panels = GameObject.Find("UIPanelManager").transform;
 		panels.position = Vector3.zero;
-		foreach (Transform p in panels) EzButton("GUIBackButton", p.gameObject, 170, -370, "onPressBackButton", "BACK");
+		foreach (Transform p in panels) EzButton("GUIBackButton", p.gameObject, 0, -300, "onPressBackButton", "BACK");
 		panels.Find("GUICollection/CollectionList").localPosition = new Vector3(0, 350, 0);
 		Gui.BlankListItem = Prefab(Obj("BlankListItem"));
 		ListItem((GameObject)Resources.Load("Collection/DanceHeader"), 50, 25);
@@ -118,7 +118,7 @@ static partial class Scene {
 		Gui.PrizeDetailName = Add<SpriteText>("PrizeDetailName", detail, 0, 300);
 		Gui.PrizeDetailDescription = Add<SpriteText>("PrizeDetailDescription", detail, 0, -250);
 		Add<SpriteText>("Explain", detail, 0, -300).Text = "ドラッグでまわるよ";
-		EzButton("GUIDetailBackButton", detail, 170, -370, "onPressPrizeDetailBackButton", "BACK");
+		EzButton("GUIDetailBackButton", detail, 0, -300, "onPressPrizeDetailBackButton", "BACK");
 		foreach (Transform t in detail.GetComponentsInChildren<Transform>()) t.gameObject.layer = UI;
 		detail.SetActive(false);
 		Camera cam = Add<Camera>("GUIPrizeDetailCamera", null, 0, -100, 0);

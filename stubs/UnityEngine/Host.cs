@@ -34,7 +34,7 @@ public static class Host {
 	public static void Frame() {
 		Time.Advance();
 		Input.NextFrame();
-		foreach (MonoBehaviour b in behaviours.ToArray()) if (Live(b) && b.awoken && !b.started) { b.started = true; Call(b, "Start"); }
+		StartNew();
 		foreach (MonoBehaviour b in behaviours.ToArray()) if (Live(b) && b.started) Call(b, "Update");
 		foreach (Coroutine c in coroutines.ToArray()) {
 			if (c.done) continue;
@@ -43,6 +43,7 @@ public static class Host {
 		}
 		coroutines.RemoveAll(c => c.done);
 		foreach (MonoBehaviour b in behaviours.ToArray()) if (Live(b) && b.started) Call(b, "LateUpdate");
+		StartNew();	// what this frame made has started before the physics step reports its contacts, as in Unity
 		Physics.Contacts();
 		List<KeyValuePair<Object, double>> due = doomed.FindAll(p => Time.now + 1e-5 >= p.Value);
 		doomed.RemoveAll(p => Time.now + 1e-5 >= p.Value);
@@ -51,6 +52,8 @@ public static class Host {
 		behaviours.RemoveAll(b => b.destroyed);
 		Input.EndFrame();
 	}
+
+	static void StartNew() { foreach (MonoBehaviour b in behaviours.ToArray()) if (Live(b) && b.awoken && !b.started) { b.started = true; Call(b, "Start"); } }
 
 	// Frames for that much real frame time (timeScale does not matter), at least one.
 	public static void Run(float seconds) { for (int i = Math.Max(1, (int)Math.Round(seconds * 30)); i > 0; i--) Frame(); }
