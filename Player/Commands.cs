@@ -1,4 +1,4 @@
-// The start's commands: tap, swipe, pinch, key, wait, move and show (quit is in Program).
+// The start's commands: tap, swipe, pinch, key, wait, move, show, list and seed (quit is in Program).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,7 +24,7 @@ static class Commands {
 			return true;
 		}
 		case "show": Show(); return true;
-		case "list": Scene.List(w[1]); return true;
+		case "list": List(w[1]); return true;
 		case "seed": UnityEngine.Random.seed = (int)Num(w[1]); return true;
 		}
 		return false;
@@ -98,4 +98,22 @@ static class Commands {
 		return (c.cullingMask & (1 << g.layer)) != 0 && v.z > 0 && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
 	}
 	static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
+
+	// `list NAME`: each active object whose name starts with NAME: path, position, rotation, scale, "off" for a hidden
+	// renderer, the clips playing, a sprite's width
+	static void List(string name) {
+		foreach (GameObject g in Host.AllObjects) {
+			if (!g.activeInHierarchy || !g.name.StartsWith(name)) continue;
+			Transform t = g.transform;
+			string line = Path(t) + " " + V(t.position) + " rot " + V(t.eulerAngles) + " scale " + V(t.localScale);
+			if (g.GetComponent<Renderer>() != null && !g.GetComponent<Renderer>().enabled) line += " off";
+			Animation a = g.GetComponent<Animation>();
+			if (a != null) foreach (AnimationState s in a) if (a.IsPlaying(s.name)) line += " playing " + s.name;
+			exPlane p = g.GetComponent<exPlane>();
+			if (p != null) line += " width " + F(p.width);
+			Console.WriteLine(line);
+		}
+	}
+	static string F(float f) { f = (float)Math.Round(f, 2); return (f == 0 ? 0 : f).ToString("0.##", CultureInfo.InvariantCulture); }
+	static string V(Vector3 v) { return "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")"; }
 }

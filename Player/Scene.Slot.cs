@@ -3,7 +3,6 @@
 // piece, the fever's GUI parts (FEVER message, combo, summary, candy dialog), and the start's `list` command.
 // The machine stands behind the bear's stage, facing the main camera.
 using System;
-using System.Globalization;
 using UnityEngine;
 
 static partial class Scene {
@@ -112,23 +111,4 @@ static partial class Scene {
 		Button("No", dialog, 80, -40);
 		dialog.SetActiveRecursively(false);
 	}
-
-	// `list NAME`: each active object whose name starts with NAME: path, position, rotation, scale, "off" for a hidden
-	// renderer, the clips playing, a sprite's width
-	public static void List(string name) {
-		foreach (GameObject g in Host.AllObjects) {
-			if (!g.activeInHierarchy || !g.name.StartsWith(name)) continue;
-			Transform t = g.transform;
-			string line = ListPath(t) + " " + V(t.position) + " rot " + V(t.eulerAngles) + " scale " + V(t.localScale);
-			if (g.GetComponent<Renderer>() != null && !g.GetComponent<Renderer>().enabled) line += " off";
-			Animation a = g.GetComponent<Animation>();
-			if (a != null) foreach (AnimationState s in a) if (a.IsPlaying(s.name)) line += " playing " + s.name;
-			exPlane p = g.GetComponent<exPlane>();
-			if (p != null) line += " width " + F(p.width);
-			Console.WriteLine(line);
-		}
-	}
-	static string ListPath(Transform t) { return t.parent == null ? t.name : ListPath(t.parent) + "/" + t.name; }
-	static string F(float f) { f = (float)Math.Round(f, 2); return (f == 0 ? 0 : f).ToString("0.##", CultureInfo.InvariantCulture); }
-	static string V(Vector3 v) { return "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")"; }
 }
