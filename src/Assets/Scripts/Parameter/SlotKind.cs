@@ -36,6 +36,6 @@ public enum ACTION_KIND
 	WALL,			// ActionWall
 	ADD_FOOD,		// ActionAddFood
 	ADD_PIECE,		// ActionAddPiece
-	FEVER_COIN,		// ActionAddCoin (the fever coin)
+	FEVER_COIN,		// ActionAddCoin (フィーバーコイン)
 	MAX,
 }
