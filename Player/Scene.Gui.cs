@@ -75,8 +75,7 @@ static partial class Scene {
 		Gui.HungryMetor = Add<exSpriteBorder>("HungryMetor", FacePanel, -200, 0);
 		Gui.HungryPosition = Add<exViewportPosition>("HungryPosition", FacePanel, -200, 0);
 		Clips(Gui.HungryPosition.gameObject, 1, "HungryFull");
-		Gui.NoCoin = Obj("NoCoin", FacePanel, 0, 0);
-		Text("Label", Gui.NoCoin, 0, 0, "NO COIN");
+		Gui.NoCoin = Text("NoCoin", FacePanel, 0, 0, "NO COIN").gameObject;
 		Gui.TouchHere = Button("TouchHere", FacePanel, 0, -100);
 		Gui.MenuButton = Button("MenuButton", FacePanel, 200, -360);
 		Gui.FeverCandy = Button("FeverCandy", FacePanel, -200, -360);
@@ -158,6 +157,7 @@ static partial class Scene {
 		d.thumb = Add<SimpleSprite>("Thumb", dance);
 		Gui.DanceItemButton = Prefab(dance);
 		GameObject prize = Obj("PrizeListItem");
+		prize.layer = UI;
 		PrizeListItem pi = Add<PrizeListItem>(prize);
 		pi.thumb = new UIButton[3];
 		pi.label = new SpriteText[3];
@@ -172,6 +172,7 @@ static partial class Scene {
 		Gui.PrizeListItemPrefab = Prefab(prize);
 		foreach (string n in new[] { "DanceHeader", "PrizeHeader", "DanceItemList" }) {
 			GameObject h = Obj(n);
+			h.layer = UI;
 			if (n != "DanceItemList") Add<SpriteText>("Percent", h);
 			Host.AddResource("Collection/" + n, h);
 		}

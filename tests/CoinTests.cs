@@ -18,9 +18,12 @@ public class CoinTests {
 		Assert.Contains("TextCoinNum: 49", screen);
 		Assert.DoesNotContain("no active object", screen);	// the coin is in the field
 
-		Prefs(game, "i\t9999_coinNum\t0", "s\t9999_coinUpDate\t" + Date(TimeSpan.Zero));
+		Prefs(game, "i\t9999_coinNum\t2", "s\t9999_coinUpDate\t" + Date(TimeSpan.Zero));
+		screen = game.Run("wait 6; " + Repeat(3, "tap SpawnerPointBase") + "show");
+		Assert.Contains("FacePanel/NoCoin: NO COIN", screen);	// run out during play
 		screen = game.Run("wait 6; tap SpawnerPointBase; show");
-		Assert.Contains("NoCoin/Label: NO COIN", screen);
+		Assert.Contains("FacePanel/CoinBg/TextCoinNum: 0", screen);	// started with none
+		Assert.Contains("FacePanel/NoCoin: NO COIN", screen);
 		Assert.DoesNotContain("TextCoinNum: -", screen);
 	}
 
@@ -49,9 +52,10 @@ public class CoinTests {
 	[Fact]
 	public void TenPayoutsRaiseTheLevelAndUnlockADance() {
 		Game game = new Game();
-		string screen = game.Run("wait 6; " + Repeat(10, "tap SpawnerPointBase; move CoinSound(Clone) 0 2 -7; wait 1") + "show; wait 3; show");
+		string screen = game.Run("wait 6; " + Repeat(10, "tap SpawnerPointBase; move CoinSound(Clone) 0 2 -7; wait 1") + "show; wait 3; show; wait 3");
 		Assert.Contains("TextPlayerLevel: LV 2", screen);
 		Assert.Contains("MessageNEWDANCE/Label: NEWDANCE", screen);
+		Assert.Contains("Kuma: P02 at DancePoint", screen);	// the dance just unlocked
 		Assert.Equal("1", game.Saved("9999_UNLOCK_SDANCE2"));
 	}
 

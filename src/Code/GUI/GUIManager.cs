@@ -617,7 +617,7 @@ public partial class GUIManager : MonoBehaviour
 		mPlayerLevel = LvState.getLv();
 		string num = "LV " + mPlayerLevel;
 		TextPlayerLevel.text = num;
-		TextCoinNum.text = num;
+		TextCoinNum.text = string.Empty + CoinState.get();
 		
 		mTopPanelCoinCount = CoinState.getAllowCoinNum();
 		bool find = false;
@@ -1369,7 +1369,7 @@ public partial class GUIManager : MonoBehaviour
 				
 				KumaActionManager.Instance.SetActiveBalloon(false);
 				
-				DanceParam danceParam = ParamManager.GetDanceParamId(KumaLvState.getKumaLv());
+				DanceParam danceParam = ParamManager.GetDanceParamId(KumaLvState.getKumaLv() - 1);
 				KumaActionManager.Instance.InterruptAction(danceParam.action, 0, false);
 			}
 			else if (message.MessageId == MESSAGETYPE.NEWDANCE_COSTUME) {
@@ -2767,6 +2767,7 @@ public partial class GUIManager : MonoBehaviour
 
 			if (IsButtonPressed("Stage")) {
 				Stage.Move();
+				Stage.GetComponentInChildren<StageListView>().UpdateListAll();
 				GameStateManager.getInstance().SetNextState(GameStateManager.STATE.STAGE);
 
 				onClickSound();
