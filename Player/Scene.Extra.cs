@@ -76,7 +76,7 @@ static partial class Scene {
 		// EZ panels come in where they stand (the stand-in's BringIn only shows them): the manager sits on the screen
 		Transform panels = GameObject.Find("UIPanelManager").transform;
 		panels.position = Vector3.zero;
-		foreach (Transform p in panels) EzButton("GUIBackButton", p.gameObject, 0, -300, "onPressBackButton", "BACK");
+		foreach (Transform p in panels) EzButton("GUIBackButton", p.gameObject, 170, 370, "onPressBackButton", "BACK");
 		panels.Find("GUICollection/CollectionList").localPosition = new Vector3(0, 350, 0);
 		Gui.BlankListItem = Prefab(Obj("BlankListItem"));
 		ListItem((GameObject)Resources.Load("Collection/DanceHeader"), 50, 25);

@@ -126,23 +126,23 @@ public class PieceRuleTests {
 }
 
 // J12 through the start: a slot spin seeded to PIECE drops the one piece stage 1 lacks (Piece1011); in the tray it is
-// kept and, the twelfth, unlocks the stage (NEW_STAGE); the next start lists the stage by name.
+// kept and, the twelfth, unlocks the stage (NEW_STAGE); the Stage screen of the same session lists the stage by name.
 public class PieceTests {
 	[Fact]
 	public void TheTwelfthPieceInTheTrayUnlocksTheNextStage() {
 		Game game = new Game();
 		game.Run("wait 0.1; quit");
 		File.AppendAllText(game.Prefs, "i\t9999_UNLOCK_STAGEPIECE18\t1\ni\t9999_UNLOCK_STAGEPIECE19\t1\ni\t9999_UNLOCK_STAGEPIECE110\t1\n");
-		string screen = game.Run("seed 753; wait 8; seed 12035; move CoinSlot(Clone) 0 2 -7; wait 10; move Piece1011 0 2 -7; wait 1; show; wait 2; show; quit");
+		string screen = game.Run("seed 753; wait 8; seed 12035; move CoinSlot(Clone) 0 2 -7; wait 10; move Piece1011 0 2 -7; wait 1; show; wait 2; show; tap Stage; wait 1; show; quit");
 		Assert.Contains("PieceeMessage/Label: PIECE", screen);
 		Assert.Contains("MessageNEW_STAGE/Label: NEW_STAGE", screen);
 		Assert.Equal("1", game.Saved("9999_UNLOCK_STAGEPIECE111"));
 		Assert.Equal("1", game.Saved("9999_UNLOCK_STAGE1"));
 		Assert.Equal("1", game.Saved("9999_NEW_STAGE_1"));
-		screen = game.Run("wait 8; tap Stage; wait 1; show");
 		Assert.Contains("obj01/StageText: Seaside", screen);
 		Assert.Contains("obj01/StageNumText: 12/12", screen);
 		Assert.Contains("obj01/New/Label: NEW", screen);
+		Assert.Contains("GUIStage/GaugeText: 40%", screen);
 		Assert.DoesNotContain("Exception", game.Errors);
 	}
 }

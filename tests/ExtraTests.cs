@@ -103,11 +103,12 @@ public class ExtraTests {
 	[Fact]
 	public void TheCollectionScreenShowsASweetIn3DAndPreviewsADance() {
 		Game game = Complete(60);
-		string run = game.Run("wait 8; tap GUICollectionButton; wait 0.5; show; tap Thumb0; wait 1; show; "
+		string run = game.Run("wait 8; tap GUICollectionButton; wait 0.5; show; tap Thumb1; wait 1; show; "
 			+ "pinch out; wait 1; pinch in; wait 1; swipe left; wait 2; tap GUIDetailBackButton; wait 0.5; show; "
 			+ "tap DanceItemButton(Clone); wait 3; show; tap DanceName; wait 2; show");
 		Assert.Contains("GUICollection/CollectionList/DanceItemList(Clone)/DanceItemButton(Clone)/Label: Kuma Dance 20", run);
-		Assert.Contains("PrizeDetailPanel/PrizeDetailName: Strawberry Cake", run);
+		Assert.Contains("CollectionList/PrizeListItem(Clone)/Label0: Strawberry Cake", run);
+		Assert.Contains("PrizeDetailPanel/PrizeDetailName: Chocolate Cake", run);
 		Assert.Matches(@"Prize zoom: [3-9]\.\d\n(.*\n)*Prize zoom: 10\.0\nPrize turn: ", run);
 		string back = run.Substring(run.LastIndexOf("Prize turn"));
 		Assert.DoesNotContain("PrizeDetailPanel", back);
