@@ -160,6 +160,7 @@ static partial class Scene {
 		SoundManager sound = GameObject.Find("SoundManager").GetComponent<SoundManager>();
 		Watcher.Add("BGM", () => { GameObject g = (GameObject)bgm.GetValue(sound); return g != null ? g.name : "-"; });
 		Watcher.Add("Stage", () => StageManager.Instance != null ? StageManager.GetStageNum().ToString() : null);
+		Watcher.Add("Fever effect", () => { GameObject e = GameObject.Find("EffFever(Clone)"); return e != null && e.particleEmitter.emit ? "on" : "off"; });
 	}
 
 	// the bear: the clip its model plays (and its speed), where it stands; the feeling over its head

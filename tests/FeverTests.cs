@@ -77,15 +77,16 @@ public class FeverTests {
 	public void FeverCandyDialogNoKeepsYesUses() {
 		Game game = new Game();
 		File.WriteAllText(game.Prefs, "i\t9999_shopFeverCandy\t2\n");
-		string[] o = game.Run("wait 8; show; tap FeverCandy; show; tap No; wait 1; show; tap FeverCandy; wait 0.5; tap Yes; wait 2; show; quit")
-			.Split("FacePanel/CoinBg/TextCoinNum");
+		string[] o = game.Run("wait 8; show; tap FeverCandy; show; tap No; wait 1; show; tap FeverCandy; wait 0.5; tap Yes; wait 2; show; "
+			+ "wait 27; tap FeverCandy; wait 0.5; tap Yes; wait 4; quit").Split("FacePanel/CoinBg/TextCoinNum");
 		Assert.Contains("FacePanel/FeverCandy/Num: x2", o[1]);
 		Assert.Contains("Overlay/FeverCandyDialog/Label: FEVER CANDY?", o[2]);
 		Assert.Contains("FacePanel/FeverCandy/Num: x2", o[3]);
 		Assert.DoesNotContain("FeverCandyDialog", o[3]);
 		Assert.Contains("FacePanel/FeverCandy/Num: x1", o[4]);
 		Assert.Contains("Overlay/Messages/FeverMessage/Label: FEVER", o[4]);
-		Assert.Equal("1", game.Saved("9999_shopFeverCandy"));
+		Assert.Equal("0", game.Saved("9999_shopFeverCandy"));
+		Assert.Equal(2, o.Sum(p => Lines(p, "Fever effect: on").Length));	// the second fever's particles too
 		Assert.DoesNotContain("Exception", game.Errors);
 	}
 }

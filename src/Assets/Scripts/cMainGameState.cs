@@ -881,6 +881,7 @@ public class cMainGameState
 	{
 		if (this.m_EffFever != null)
 		{
+			this.m_EffFever.emit = Data.GetFeverEffectEnable();
 			return;
 		}
 		if (!Data.GetFeverEffectEnable())
