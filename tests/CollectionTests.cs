@@ -125,6 +125,44 @@ public class PieceRuleTests {
 	}
 }
 
+// J12's tray and remover in process: a piece whose collider is its shape (map_pNNN under the piece, as ActionAddPiece
+// builds it) is kept by the tray and taken whole by the remover. No scene: the tray asks a GameStateManager (not started)
+// and the costume and candy tables.
+[Collection("prefs in process")]
+public class PieceShapeTests {
+	static Collider Shape(string piece) {
+		GameObject shape = new GameObject("map_p003(Clone)");
+		shape.transform.parent = new GameObject(piece).transform;
+		return (Collider)shape.AddComponent(typeof(BoxCollider));
+	}
+
+	[Fact]
+	public void APieceCaughtByItsShapeIsKeptAndRemoved() {
+		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "endance-" + Guid.NewGuid().ToString("N") + ".txt"));
+		Host.ResetPlayerPrefs();
+		GameObject state = new GameObject("GameStateManager");
+		state.SetActive(false);
+		GameStateManager.sInstance = (GameStateManager)state.AddComponent(typeof(GameStateManager));
+		GameObject tables = new GameObject("Parameter"), clothes = new GameObject("ClotheParam"), candies = new GameObject("CandyParam");
+		clothes.transform.parent = candies.transform.parent = tables.transform;
+		((ClotheParameter)clothes.AddComponent(typeof(ClotheParameter))).list = new ClotheParam[0];
+		candies.AddComponent(typeof(CandyParameter));
+
+		RemoverOK tray = (RemoverOK)new GameObject("RemoverOK").AddComponent(typeof(RemoverOK));
+		tray.particl = new GameObject("particl");
+		Collider kept = Shape("Piece1003");
+		tray.SendMessage("OnTriggerEnter", kept);
+		Assert.True(Data.IsStagePiecePossession(1, 3));
+		Assert.Equal("fp_Piece1003", kept.transform.parent.name);
+
+		Collider fallen = Shape("Piece1004");
+		new GameObject("Remover").AddComponent(typeof(Remover)).SendMessage("OnTriggerEnter", fallen);
+		Assert.Equal("fp_Piece1004", fallen.transform.parent.name);
+		Assert.Equal("fall", fallen.transform.parent.tag);
+		GameStateManager.sInstance = null;
+	}
+}
+
 // J12 through the start: a slot spin seeded to PIECE drops the one piece stage 1 lacks (Piece1011); in the tray it is
 // kept and, the twelfth, unlocks the stage (NEW_STAGE); the Stage screen of the same session lists the stage by name.
 public class PieceTests {

@@ -46,7 +46,7 @@ public class Remover : MonoBehaviour
 			}
 		}
 		
-		if (objName.StartsWith ("Piece") || objName.StartsWith ("fp_")) {
+		if (objName.StartsWith ("Piece") || objName.StartsWith ("fp_") || parentIsPiece) {
 			if (parentIsPiece) {
 				other.transform.parent.gameObject.name = "fp_" + other.transform.parent.gameObject.name;
 				other.transform.parent.gameObject.tag = "fall";

@@ -111,7 +111,7 @@ public class RemoverOK : MonoBehaviour
 				parentObj.name = "fs_" + parentObj.name;
 			}
 		} else if (objName.StartsWith ("Piece") || parentIsPiece) { 
-			int pieceNum = int.Parse (objName.Replace ("Piece", string.Empty));
+			int pieceNum = int.Parse ((parentIsPiece ? other.transform.parent.gameObject.name : objName).Replace ("Piece", string.Empty).Replace ("(Clone)", string.Empty));
 			int stageNum = pieceNum / 1000;
 			int num = pieceNum % 1000;
 			if(Property.release != true) {
