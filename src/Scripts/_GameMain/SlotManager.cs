@@ -453,7 +453,7 @@ public class SlotManager : MonoBehaviour
 					Transform tTrs = sInstance.Slot[i].transform.FindChild( "Plane" + j );
 					if( tTrs != null )
 					{
-						if( tTrs.eulerAngles.x == 270 )
+						if( Mathf.RoundToInt( tTrs.eulerAngles.x ) == 270 )
 						{
                             tKinds[i] = ParamManager.GetSlotParameter().lines[i].kinds[j];
 							break;
