@@ -14,7 +14,7 @@ static class Commands {
 			Vector2 c = Center();
 			Drag(new[] { c - new Vector2(100, 0), c + new Vector2(100, 0) }, new[] { new Vector2(-d, 0), new Vector2(d, 0) });
 			return true;
-		case "key": Host.PressKey(KeyCode.Escape); Host.Frame(); return w[1] == "escape";
+		case "key": if (w[1] != "escape") return false; Host.PressKey(KeyCode.Escape); Host.Frame(); return true;
 		case "wait": Host.Run(Num(w[1])); return true;
 		case "move": {
 			GameObject g = Active(w[1]);
