@@ -184,7 +184,7 @@ public static class CoinState{
 			double now_diff = now - coinInsertCounter[i];
 			if ( now_diff  > allowSpanms) {
 				coinInsertCounter[i] = now ;
-				coinAllowNum -= (int)(Application.targetFrameRate * Time.deltaTime);
+				coinAllowNum--;
 				break;
 			}
 		}

@@ -72,7 +72,7 @@ public static class Util
 		for (int j = 0 ; j < data.Length ; ++j)
 		{
 			temp += data[j];
-			if (temp >= rnd)
+			if (temp > rnd || temp == sum)
 			{
 				ret = j;
 				break;

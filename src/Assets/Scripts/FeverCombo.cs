@@ -60,7 +60,9 @@ public class FeverCombo : MonoBehaviour {
 			{
 				m_EmitFlag = true;
 				particleEmitter.Emit();
-				m_KumaCameraCtrl.ReqComboCamera();
+				if (m_KumaCameraCtrl != null) {
+					m_KumaCameraCtrl.ReqComboCamera();
+				}
 			}
 			if(!animation.isPlaying)
 			{

@@ -353,12 +353,12 @@ public class cMainGameState
 			return;
 		}
 		this.m_FeverCoinFlg = false;
-		if (this.m_ReviewFlag && (DateTime.Now - this.m_ReviewTime).Seconds >= 10)
+		if (this.m_ReviewFlag && (DateTime.Now - this.m_ReviewTime).TotalSeconds >= 10)
 		{
 			this.m_ReviewFlag = false;
 			this.GoReview();
 		}
-		if (this.AttachSevenFl && (DateTime.Now - this.m_ReviewTime).Seconds >= 10)
+		if (this.AttachSevenFl && (DateTime.Now - this.m_ReviewTime).TotalSeconds >= 10)
 		{
 			this.AttachSevenFl = false;
 			this.AttachSeven();

@@ -29,7 +29,7 @@ public class FPS : MonoBehaviour {
 				fpsText.text = fps + "";
 			}
 			dt = System.DateTime.Now;
-			counter = 0;
+			counter = 1;	// this frame opens the next span
 			FPSState.fps = fps;
 			if(!Camera.main.animation.isPlaying){
 				if(GameStateManager.getInstance ().GetState() == GameStateManager.STATE.MAIN) {

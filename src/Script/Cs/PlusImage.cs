@@ -17,7 +17,7 @@ public class PlusImage : MonoBehaviour {
 		startTime += Time.deltaTime;
 		double y = startTime*1000*Screen.height*0.5f/displayTime;
 		guiTexture.pixelInset = new Rect(x, (int)(-128 + y) , 128, 128);
-		if (startTime*startTime > displayTime) {
+		if (startTime*1000 > displayTime) {
 			Destroy(this.gameObject);
 		}
 	}

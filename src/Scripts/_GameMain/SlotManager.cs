@@ -638,8 +638,8 @@ public class SlotManager : MonoBehaviour
 
     public int GetRandRotCount(int index, bool fever)
     {
-        if (fever) return UnityEngine.Random.Range(index + 2,index + 3);
-        return UnityEngine.Random.Range(index, index + 1 );
+        if (fever) return UnityEngine.Random.Range(index + 2,index + 4);
+        return UnityEngine.Random.Range(index, index + 2 );
     }
 
 };

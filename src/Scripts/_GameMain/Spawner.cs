@@ -148,7 +148,7 @@ public class Spawner : MonoBehaviour
             return;
         }
 
-        if( Input.touchCount <= 0 )
+        if( Input.touchCount <= 0 && !Input.GetButtonDown( "Fire1" ) )
         {
             return;
         }

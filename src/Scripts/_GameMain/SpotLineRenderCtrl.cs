@@ -23,7 +23,7 @@ public class SpotLineRenderCtrl : MonoBehaviour
         m_Rotate = Vector3.zero;
         m_LineRenderer = GetComponent<LineRenderer>();
         m_Color = Color.white;
-        m_Alpha = 255.0f;
+        m_Alpha = 1.0f;
 
         // 初期は無効化
         SetEnable( false );

@@ -89,6 +89,7 @@ public class SlotParameter : MonoBehaviour
         float get = 0f;
         for (int i = 0; i < lines[0].kinds.Length; i++)
         {
+            if (System.Array.IndexOf(lines[0].kinds, lines[0].kinds[i]) != i) continue;   // once a kind, as perList holds it
             int elem = (int)lines[0].kinds[i];
             get = panels[elem].successPer;
             per += get;

@@ -40,11 +40,11 @@ public class Pusher : MonoBehaviour {
 					TimeSpan rowTime = DateTime.Now - m_DateTime;
 					
 					// 連続落下でエラーが出るならとりあえずこの辺で回避.
-					if( rowTime.Seconds < 0.0f) {
+					if( rowTime.TotalSeconds < 0.0f) {
 						m_DateTime = DateTime.Now;
 					}
 
-					if( rowTime.Seconds >= demoplayTerm) {
+					if( rowTime.TotalSeconds >= demoplayTerm) {
 						m_Switch = false;
 						PlayerPrefs.Save ();
 						m_DateTime = DateTime.Now;
@@ -53,11 +53,11 @@ public class Pusher : MonoBehaviour {
 					TimeSpan dt = DateTime.Now - m_DateTime;
 
 					// 連続落下でエラーが出るならとりあえずこの辺で回避
-					if( dt.Seconds < 0.0f) {
+					if( dt.TotalSeconds < 0.0f) {
 						m_DateTime = DateTime.Now;
 					}
 
-					if( dt.Seconds >= demoplayTerm) {
+					if( dt.TotalSeconds >= demoplayTerm) {
 						m_Switch = true;
 						GameStateManager.getInstance().m_MainGameState.IsFever(false);
 						m_DateTime = DateTime.Now;
