@@ -368,7 +368,7 @@ public class cMainGameState
 			this.m_UraModeOpenFlag = true;
 			this.m_UraModeOpenTime = DateTime.Now;
 		}
-		if (this.m_UraModeOpenFlag && (DateTime.Now - this.m_UraModeOpenTime).Seconds >= 5)
+		if (this.m_UraModeOpenFlag && (DateTime.Now - this.m_UraModeOpenTime).TotalSeconds >= 5)
 		{
 			this.m_UraModeOpenFlag = false;
 			this.ActivateUraMode();
