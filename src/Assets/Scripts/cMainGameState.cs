@@ -353,12 +353,12 @@ public class cMainGameState
 			return;
 		}
 		this.m_FeverCoinFlg = false;
-		if (this.m_ReviewFlag && (DateTime.Now - this.m_ReviewTime).Seconds >= 10)
+		if (this.m_ReviewFlag && (DateTime.Now - this.m_ReviewTime).TotalSeconds >= 10)
 		{
 			this.m_ReviewFlag = false;
 			this.GoReview();
 		}
-		if (this.AttachSevenFl && (DateTime.Now - this.m_ReviewTime).Seconds >= 10)
+		if (this.AttachSevenFl && (DateTime.Now - this.m_ReviewTime).TotalSeconds >= 10)
 		{
 			this.AttachSevenFl = false;
 			this.AttachSeven();
@@ -368,7 +368,7 @@ public class cMainGameState
 			this.m_UraModeOpenFlag = true;
 			this.m_UraModeOpenTime = DateTime.Now;
 		}
-		if (this.m_UraModeOpenFlag && (DateTime.Now - this.m_UraModeOpenTime).Seconds >= 5)
+		if (this.m_UraModeOpenFlag && (DateTime.Now - this.m_UraModeOpenTime).TotalSeconds >= 5)
 		{
 			this.m_UraModeOpenFlag = false;
 			this.ActivateUraMode();
@@ -881,6 +881,7 @@ public class cMainGameState
 	{
 		if (this.m_EffFever != null)
 		{
+			this.m_EffFever.emit = Data.GetFeverEffectEnable();
 			return;
 		}
 		if (!Data.GetFeverEffectEnable())

@@ -453,7 +453,7 @@ public class SlotManager : MonoBehaviour
 					Transform tTrs = sInstance.Slot[i].transform.FindChild( "Plane" + j );
 					if( tTrs != null )
 					{
-						if( tTrs.eulerAngles.x == 270 )
+						if( Mathf.RoundToInt( tTrs.eulerAngles.x ) == 270 )
 						{
                             tKinds[i] = ParamManager.GetSlotParameter().lines[i].kinds[j];
 							break;
@@ -638,8 +638,8 @@ public class SlotManager : MonoBehaviour
 
     public int GetRandRotCount(int index, bool fever)
     {
-        if (fever) return UnityEngine.Random.Range(index + 2,index + 3);
-        return UnityEngine.Random.Range(index, index + 1 );
+        if (fever) return UnityEngine.Random.Range(index + 2,index + 4);
+        return UnityEngine.Random.Range(index, index + 2 );
     }
 
 };
