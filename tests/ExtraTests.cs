@@ -29,17 +29,20 @@ public class ExtraTests {
 		Assert.True(text.IndexOf(then, i) > i, "missing after " + first + ": " + then);
 	}
 
+	// in a costume worn from the menu (its dance previewed, the old model destroyed), the bear's own dance ends and it throws coins
 	[Fact]
 	public void TheBearWalksJumpsDancesThrowsTripsIsAngeredAndFloatsBack() {
 		Game game = new Game();
+		File.WriteAllText(game.Prefs, "i\t9999_UNLOCK_CLOTHE1\t1\n");
 		string hits = "";
 		for (int i = 0; i < 8; i++) hits += "move Coin(Clone) 0 5.5 6; wait 1.2; move Coin(Clone) 0 5.5 8; ";
-		string run = game.Run("wait 8; " + hits + "move Kuma 9 2 0; wait 8; wait 130");
+		string run = game.Run("wait 8; tap Costume; wait 1; tap obj01; wait 1; tap CostumeDialogButton; wait 3; tap Close; wait 1; "
+			+ hits + "move Kuma 9 2 0; wait 8; wait 130");
 		Before(run, "Kuma: 18_pain at CheckPoint0", "Kuma feels: anger");
 		Before(run, "Kuma: 27_grab x0.10 at CheckPoint6", "Kuma: 01_rest at CheckPoint0");
 		Assert.Contains("Kuma: 02_walk at CheckPoint4", run);
 		Before(run, "Kuma: 07_float at CheckPoint0", "Kuma: 01_rest at CheckPoint4");
-		Assert.Matches(@"Kuma: P\d\d at DancePoint", run);
+		Assert.Matches(@"Kuma: P\d\d at DancePoint(\n.*)*\nKuma: 01_rest at CheckPoint", run);
 		Assert.Contains("Kuma: 26_tripGetup", run);
 		Assert.Matches(@"Kuma: 14_pickupCoin at CheckPoint[23]\nKuma: 15_walkWithCoin.*\nKuma: 16_throwCoin", run);
 		Assert.DoesNotContain("Exception", game.Errors);

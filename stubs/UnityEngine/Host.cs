@@ -115,11 +115,6 @@ public static class Host {
 	}
 
 	static void Kill(GameObject g) { g.destroyed = true; foreach (Component c in g.comps) c.destroyed = true; }
-	// destroyed at the end of this frame: no longer found by name
-	internal static bool Doomed(GameObject g) {
-		for (Transform t = g.tr; t != null; t = t.par) if (doomed.Exists(p => p.Key == t.go && p.Value <= Time.now + 1e-5)) return true;
-		return false;
-	}
 	internal static void DestroyNow(Object o) {
 		if (Object.Dead(o)) return;
 		GameObject g = o as GameObject;

@@ -134,7 +134,7 @@ public sealed class GameObject : Object {
 		bool rooted = name.StartsWith("/");
 		string[] parts = name.TrimStart('/').Split('/');
 		foreach (GameObject g in Host.objects.ToArray()) {
-			if (g.objName != parts[0] || !g.activeInHierarchy || (rooted && g.tr.par != null) || Host.Doomed(g)) continue;
+			if (g.objName != parts[0] || !g.activeInHierarchy || (rooted && g.tr.par != null)) continue;
 			Transform t = g.tr;
 			for (int i = 1; i < parts.Length && t != null; i++) t = t.Child(parts[i]);
 			if (t != null && t.go.activeInHierarchy) return t.go;

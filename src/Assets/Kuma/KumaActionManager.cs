@@ -956,6 +956,7 @@ public class KumaActionManager : MonoBehaviour {
 	
 	public void startDance(InterruptMode mode) {
 		danceLimit = ParameterEditor.getFeverTimeTable()[KumaLvState.getKumaLv()] * 1000;
+		isUnlimitedDance = false;
 		currentDanceName = danceTable[KumaLvState.getKumaLv() + (int)DanceActions.P24].ToString();
 		prepareStartDance(mode);
 	}

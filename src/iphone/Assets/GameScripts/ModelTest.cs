@@ -198,7 +198,7 @@ public class ModelTest : MonoBehaviour {
 
 		m_CurrentClothe = modelNo;
 
-		KumaActionManager.Instance.kumaSkin = GameObject.Find("Kuma_base/Scale/kaiten/hip_controll/Root").GetComponent<SkinnedMeshRenderer>();
+		KumaActionManager.Instance.kumaSkin = model.transform.FindChild("Kuma_base/Scale/kaiten/hip_controll/Root").GetComponent<SkinnedMeshRenderer>();
 
 		if( m_FirstLoad ) {
 			m_FirstLoad = false;
