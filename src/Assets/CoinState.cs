@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 
 public static class CoinState{
@@ -82,8 +83,8 @@ public static class CoinState{
 	public static void load () {
 		coinNum = PlayerPrefs.GetInt(Property.SaveVersion()+"coinNum",coinNum);
 		
-		string str = PlayerPrefs.GetString(Property.SaveVersion()+"coinUpDate", DateTime.Now.ToString());
-		coinUpDate = DateTime.Parse(str);
+		string str = PlayerPrefs.GetString(Property.SaveVersion()+"coinUpDate", DateTime.Now.ToString(CultureInfo.InvariantCulture));
+		coinUpDate = DateTime.Parse(str, CultureInfo.InvariantCulture);
 		
 		maxCoinNum = PlayerPrefs.GetInt(Property.SaveVersion()+"maxCoinNum",maxCoinNum);
 	}
@@ -91,7 +92,7 @@ public static class CoinState{
 	public static void save () {
 		PlayerPrefs.SetInt (Property.SaveVersion()+"coinNum",coinNum);
 		
-		PlayerPrefs.SetString (Property.SaveVersion()+"coinUpDate", coinUpDate.ToString ());
+		PlayerPrefs.SetString (Property.SaveVersion()+"coinUpDate", coinUpDate.ToString (CultureInfo.InvariantCulture));
 		
 		if ( coinNum > maxCoinNum ) {
 			maxCoinNum = coinNum;
@@ -137,7 +138,7 @@ public static class CoinState{
 
 	private static void coinUp (int num) {
 		coinUpDate = DateTime.Now;
-		PlayerPrefs.SetString (Property.SaveVersion()+"coinUpDate", coinUpDate.ToString ());
+		PlayerPrefs.SetString (Property.SaveVersion()+"coinUpDate", coinUpDate.ToString (CultureInfo.InvariantCulture));
 		
 		if (coinNum < 50) {
 			coinNum += num;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class HungryState {
 
@@ -25,14 +26,14 @@ public class HungryState {
 	public static void save () {
 		hungryUpDate = DateTime.Now;
 		PlayerPrefs.SetFloat (Property.SaveVersion()+"hungryPoint", hungryPoint);
-		PlayerPrefs.SetString (Property.SaveVersion()+"hungryUpDate", DateTime.Now.ToString ());
+		PlayerPrefs.SetString (Property.SaveVersion()+"hungryUpDate", DateTime.Now.ToString (CultureInfo.InvariantCulture));
 	}
 
 	public static void load () {
 		hungryPoint = PlayerPrefs.GetFloat(Property.SaveVersion()+"hungryPoint",0);
 		
-		string str = PlayerPrefs.GetString(Property.SaveVersion()+"hungryUpDate", DateTime.Now.ToString());
-		hungryUpDate = DateTime.Parse(str);
+		string str = PlayerPrefs.GetString(Property.SaveVersion()+"hungryUpDate", DateTime.Now.ToString(CultureInfo.InvariantCulture));
+		hungryUpDate = DateTime.Parse(str, CultureInfo.InvariantCulture);
 		
 		double redInterval = ParameterEditor.getHungryReduceInterval ();
 		double redPoint = ParameterEditor.gethungryReducePoint ();

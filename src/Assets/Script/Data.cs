@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public static class Data
 {
@@ -115,13 +116,13 @@ public static class Data
 			return;
 		}
 
-		PlayerPrefs.SetString(Property.SaveVersion()+"LAST_TIME", time.ToString());
+		PlayerPrefs.SetString(Property.SaveVersion()+"LAST_TIME", time.ToString(CultureInfo.InvariantCulture));
 	}
 
 	public static DateTime GetLastTime ()
 	{
-		string strTemp = PlayerPrefs.GetString(Property.SaveVersion()+"LAST_TIME", DateTime.Now.ToString());
-		return DateTime.Parse( strTemp );
+		string strTemp = PlayerPrefs.GetString(Property.SaveVersion()+"LAST_TIME", DateTime.Now.ToString(CultureInfo.InvariantCulture));
+		return DateTime.Parse( strTemp, CultureInfo.InvariantCulture );
 	}
 
 	/// <summary>
@@ -140,7 +141,7 @@ public static class Data
 			SetDailyPrenset(true);
 		}
 		else {
-			DateTime lastBootTime = DateTime.Parse(lastBootTimeStr);
+			DateTime lastBootTime = DateTime.Parse(lastBootTimeStr, CultureInfo.InvariantCulture);
 			if ((currentTime.Day > lastBootTime.Day) || (currentTime.Month > lastBootTime.Month) || (currentTime.Year > lastBootTime.Year)) {
 				SetDailyPrenset(true);	//　プレゼント獲得 ok 
 			}
@@ -155,7 +156,7 @@ public static class Data
 	public static void SetDailyPresentStatus()
 	{
 		DateTime currentTime = Native.GetApplicationBootTime();
-		PlayerPrefs.SetString(Property.SaveVersion() + BOOT_SERVER_TIME, currentTime.ToString());
+		PlayerPrefs.SetString(Property.SaveVersion() + BOOT_SERVER_TIME, currentTime.ToString(CultureInfo.InvariantCulture));
 		PlayerPrefs.Save();
 	}
 	
