@@ -48,6 +48,13 @@ public class ExtraTests {
 		Assert.DoesNotContain("Exception", game.Errors);
 	}
 
+	// Easing's quadratic curves (beside the cubic and exponential ones of the bear's jumps): b at t 0, b + c/2 at half of d, b + c at d
+	[Fact]
+	public void EasingCurvesRunFromTheStartToTheEnd() {
+		Assert.Equal(new[] { 1f, 3f }, new[] { Easing.Quadratic.EaseOut(0, 1, 2, 4), Easing.Quadratic.EaseOut(4, 1, 2, 4) });
+		Assert.Equal(new[] { 1f, 2f, 3f }, new[] { Easing.Quadratic.EaseInOut(0, 1, 2, 4), Easing.Quadratic.EaseInOut(2, 1, 2, 4), Easing.Quadratic.EaseInOut(4, 1, 2, 4) });
+	}
+
 	[Fact]
 	public void TheEndingPlaysFromTheMenuAndPlayGoesOn() {
 		Game game = Complete(60);
