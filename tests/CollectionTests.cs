@@ -59,6 +59,15 @@ public class CollectionTests {
 		Assert.DoesNotContain("Exception", game.Errors);
 	}
 
+	// the dances below the bear's level are unlocked (danceUnlockPLv: bear LV 1 from player LV 0, LV 2 from 99)
+	[Fact]
+	public void DancesBelowTheBearsLevelAreUnlocked() {
+		if (ParameterEditor.sInstance == null) new GameObject("ParameterEditor").AddComponent(typeof(ParameterEditor));
+		ParameterEditor.sInstance.danceUnlockPLv = new[] { 0, 0, 99 };
+		KumaLvState.init();
+		Assert.Equal(new[] { true, false }, new[] { KumaLvState.isDanceUnlocked(0), KumaLvState.isDanceUnlocked(1) });
+	}
+
 	[Fact]
 	public void DanceListAndPreview() {
 		Game game = new Game();

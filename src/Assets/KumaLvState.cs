@@ -123,7 +123,7 @@ public static class KumaLvState {
 	/// </param>
 	public static bool isDanceUnlocked( int danceId ) {
 		bool result = false;
-		if( kumaLv <= danceId ) {
+		if( danceId < kumaLv ) {
 			result = true;
 		}
 		return result;

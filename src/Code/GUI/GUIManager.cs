@@ -1020,7 +1020,7 @@ public partial class GUIManager : MonoBehaviour
 		mDancePercent.Text = (KumaLvState.getAchievementRate() * 100f).ToString("f1")+"%";
 		for(int i = 0; i < DanceListItemButtonList.Length; i++){
 			DanceListItemButton item = DanceListItemButtonList[i];
-			if(KumaLvState.isDanceUnlocked(i)){
+			if(!KumaLvState.isDanceUnlocked(i)){
 				item.thumb.SetColor(new Color(0.0f, 0.0f, 0.0f, 0.6f));
 				item.SetName("???");
 			}else{
@@ -2261,7 +2261,7 @@ public partial class GUIManager : MonoBehaviour
 		KumaActionManager.DanceActions actions = (KumaActionManager.DanceActions)((int)button.Data + 1);
 		
 		//< ロック状態なので弾く
-		if (KumaLvState.isDanceUnlocked((int)button.Data)) {
+		if (!KumaLvState.isDanceUnlocked((int)button.Data)) {
 			return;
 		}
 		
