@@ -17,11 +17,11 @@ public class FoodParam {
 
 public class FoodParameter : MonoBehaviour {
 
-	public ClotheParam[] list;
+	public FoodParam[] list;
 
 	//****************************************
 	// IDからパラメータへのShortcut
-	public ClotheParam GetParam( int elem )
+	public FoodParam GetParam( int elem )
 	{
 		//範囲外チェック
 		if( elem < 0 || elem >= list.Length )
@@ -34,7 +34,7 @@ public class FoodParameter : MonoBehaviour {
 	}
 
 	// 指定IDのParam一気に取る
-	public ClotheParam GetParamId( int id )
+	public FoodParam GetParamId( int id )
 	{
 		for( int i = 0; i < list.Length; ++i )
 		{
