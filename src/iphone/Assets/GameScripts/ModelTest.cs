@@ -169,6 +169,7 @@ public class ModelTest : MonoBehaviour {
 		DanceParam dap = ParamManager.GetDanceParamId(clp.danceId);
 		if( dap == null ) {
 			modelNo = 0;
+			clp = ParamManager.GetClotheParamId(modelNo);
 		}
 
 		Data.SetCurrentClothe(modelNo);
