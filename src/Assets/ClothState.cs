@@ -149,7 +149,6 @@ public static class ClothState
 		if ( candyParam == null )
 		{
 			candyParam = ParamManager.GetCandyParameter();
-			return;
 		}
 		CandyParam param00 = null;
 		int flag = 0;	

@@ -21,7 +21,7 @@ public class DanceParameter : MonoBehaviour {
 	public string[] levelDanceList;
 	public DanceParam[] list;
 
-	public DanceParameter()
+	void Awake()
 	{
 		if (unlockPlayerLevelList == null && list != null)
 		{

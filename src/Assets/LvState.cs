@@ -49,6 +49,9 @@ public static class LvState {
 	}
 
 	public static float getLvPer () {
+		if (nextPoint == prePoint) {
+			return 1.0f;
+		}
 		float per = (float)(nowPoint-prePoint) / (float)(nextPoint - prePoint);
 		if (per < 0.0f) {
 			per = 0.0f;

@@ -1907,6 +1907,7 @@ public class KumaActionManager : MonoBehaviour {
 			SpawnedObjectManager.removeLockCoinList(targetCoin.GetInstanceID());				// アンロック
 			setThrowCoinPhysics(true);
 			targetCoin.transform.parent = null;
+			targetCoin = null;
 		}
 
 		restoreActionContext();

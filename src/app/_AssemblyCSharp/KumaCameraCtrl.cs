@@ -311,7 +311,7 @@ public class KumaCameraCtrl : MonoBehaviour
 	public void ExecFilterOpen()
 	{
 		// 終了待ち
-		if(m_ScreenFilter.animation.IsPlaying("ScreenFilterOpen")==false){
+		if(m_ScreenFilter.animation.IsPlaying("ScreenFilterOpen")==true){
 			return;
 		}
 
@@ -538,7 +538,7 @@ public class KumaCameraCtrl : MonoBehaviour
 	public void ExecFilterClose()
 	{
 		// 終了待ち
-		if(m_ScreenFilter.animation.IsPlaying("ScreenFilterClose")==false){
+		if(m_ScreenFilter.animation.IsPlaying("ScreenFilterClose")==true){
 			return;
 		}
 
