@@ -146,3 +146,22 @@ public class PieceTests {
 		Assert.DoesNotContain("Exception", game.Errors);
 	}
 }
+
+// The list views' scroll ratio in process: a horizontal list moves left (negative x) as it scrolls; 0 at its start, 1 at its end.
+[Collection("prefs in process")]
+public class ListScrollTests {
+	[Fact]
+	public void AHorizontalListReportsItsScrollFromZeroToOne() {
+		GameObject view = new GameObject("ListView"), clip = new GameObject("clip"), list = new GameObject("list");
+		clip.transform.parent = view.transform;
+		list.transform.parent = clip.transform;
+		((exSoftClip)clip.AddComponent(typeof(exSoftClip))).width = 400;
+		ListViewBase<ListObjBase> lv = (ListViewBase<ListObjBase>)view.AddComponent(typeof(ListViewBase<ListObjBase>));
+		lv.p_ScrollDir = (int)ListViewBase<ListObjBase>.SCROLL_DIR.HORIZON;
+		lv.p_ScrollWidth = 1000;
+		list.transform.localPosition = new Vector3(-300, 0, 0);
+		Assert.Equal(0.5f, lv.GetScrollPer());
+		list.transform.localPosition = new Vector3(-600, 0, 0);
+		Assert.Equal(1f, lv.GetScrollPer());
+	}
+}

@@ -312,7 +312,7 @@ public class ListViewBase<Type> : MonoBehaviour
 	public float GetScrollPer()
 	{
 		if(p_ScrollDir == (int)SCROLL_DIR.HORIZON){//横スクロール
-			return m_ListObject.localPosition.x/(p_ScrollWidth - m_ClipWidth);
+			return -m_ListObject.localPosition.x/(p_ScrollWidth - m_ClipWidth);
 		}
 		if(p_ScrollDir == (int)SCROLL_DIR.VERTICAL){//縦スクロール
 			return m_ListObject.localPosition.y/(p_ScrollHeight - m_ClipHeight);
