@@ -88,6 +88,7 @@ public class MenuTests {
 		Assert.Contains("Dialog(Clone)/Message: Posted to Facebook!", shows[2]);
 		Assert.DoesNotContain("Dialog(Clone)", shows[3]);
 		Assert.Equal("Endance\nMy bear Kuma has reached 0 EXP!", File.ReadAllText(post));
+		Assert.DoesNotContain("ReadPixels", game.Errors);	// the screen is read once the frame is drawn
 		Assert.DoesNotContain("Exception", game.Errors);
 	}
 

@@ -272,8 +272,13 @@ public sealed class Texture2D : Texture {
 	internal Color[] pixels = new Color[0];
 	internal Texture2D() {}
 	public Texture2D(int width, int height, TextureFormat format, bool mipmap) { w = width; h = height; pixels = new Color[w * h]; }
-	// Copies from the screen; nothing is drawn on the stand-in's screen, so what it reads is black.
+	// Copies from the screen; nothing is drawn on the stand-in's screen, so what it reads is black. As in Unity, the
+	// screen is there to read only once the frame is drawn (after WaitForEndOfFrame); else nothing is read.
 	public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) {
+		if (!Host.drawing) {
+			Debug.LogError("ReadPixels was called to read pixels from system frame buffer, while not inside drawing frame.");
+			return;
+		}
 		for (int y = 0; y < (int)source.height; y++) for (int x = 0; x < (int)source.width; x++) {
 			int tx = destX + x, ty = destY + y;
 			if (tx >= 0 && ty >= 0 && tx < w && ty < h) pixels[ty * w + tx] = new Color(0, 0, 0, 1);

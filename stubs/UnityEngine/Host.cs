@@ -16,6 +16,7 @@ public static class Host {
 	internal static List<Component> pending = new List<Component>();
 	internal static Dictionary<string, Object> resources = new Dictionary<string, Object>();
 	internal static bool loading;
+	internal static bool drawing;	// the frame is drawn: WaitForEndOfFrame resumes, the screen can be read
 
 	// A fresh scene: what build() makes is awoken when it returns, in the order added.
 	public static void LoadScene(string name, Action build) {
@@ -43,6 +44,14 @@ public static class Host {
 		}
 		coroutines.RemoveAll(c => c.done);
 		foreach (MonoBehaviour b in behaviours.ToArray()) if (Live(b) && b.started) Call(b, "LateUpdate");
+		drawing = true;
+		foreach (Coroutine c in coroutines.ToArray()) {
+			if (c.done || !c.endOfFrame || Time.frames < c.frame) continue;
+			if (Object.Dead(c.owner) || !c.owner.go.activeInHierarchy) c.done = true;
+			else c.Step();
+		}
+		drawing = false;
+		coroutines.RemoveAll(c => c.done);
 		StartNew();	// what this frame made has started before the physics step reports its contacts, as in Unity
 		Physics.Contacts();
 		List<KeyValuePair<Object, double>> due = doomed.FindAll(p => Time.now + 1e-5 >= p.Value);

@@ -184,6 +184,9 @@ public sealed class WaitForSeconds : YieldInstruction {
 	public WaitForSeconds(float seconds) { this.seconds = seconds; }
 }
 
+// resumes at the end of the frame, once it is drawn (the screen can be read then)
+public sealed class WaitForEndOfFrame : YieldInstruction {}
+
 public sealed class Coroutine : YieldInstruction {
 	internal MonoBehaviour owner;
 	internal IEnumerator routine;
@@ -191,7 +194,8 @@ public sealed class Coroutine : YieldInstruction {
 	internal int frame;
 	internal double time;
 	internal Coroutine wait;
-	internal bool Ready { get { return Time.frames >= frame && Time.now + 1e-5 >= time && (wait == null || wait.done); } }
+	internal bool endOfFrame;
+	internal bool Ready { get { return !endOfFrame && Time.frames >= frame && Time.now + 1e-5 >= time && (wait == null || wait.done); } }
 	// runs the routine to its next yield
 	internal void Step() {
 		bool more;
@@ -202,6 +206,8 @@ public sealed class Coroutine : YieldInstruction {
 		frame = Time.frames + 1;
 		time = Time.now;
 		wait = y as Coroutine;
+		endOfFrame = y is WaitForEndOfFrame;
+		if (endOfFrame && !Host.drawing) frame = Time.frames;	// the end of this frame, else of the next
 		WaitForSeconds ws = y as WaitForSeconds;
 		if (ws != null) time += ws.seconds;
 	}

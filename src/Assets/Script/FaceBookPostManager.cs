@@ -17,6 +17,7 @@ public class FaceBookPostManager : MonoBehaviour
 	
 	IEnumerator PostImage() {
 		yield return new WaitForSeconds(3);
+		yield return new WaitForEndOfFrame();
 		
 		Texture2D tex	= new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 		
