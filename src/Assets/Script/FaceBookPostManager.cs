@@ -24,6 +24,7 @@ public class FaceBookPostManager : MonoBehaviour
 		tex.ReadPixels(new Rect(0,0,Screen.width, Screen.height), 0, 0, false);
 		
 		byte[]	bytes	= tex.EncodeToPNG();
+		Destroy(tex);
 		
 		string	postMessage = string.Empty;
 				postMessage	+= GameStrings.GetString("GAME_TITLE");
