@@ -265,7 +265,7 @@ public class ListViewBase<Type> : MonoBehaviour
 	private bool CullingPosition()
 	{
 		bool flag  = false;
-		Vector3 pos = Vector3.zero;
+		Vector3 pos = m_ListObject.localPosition;
 		float xMin = 0.0f + p_ScrollPullLength;//最小値
 		float xMax = -(p_ScrollWidth - m_ClipWidth + p_ScrollPullLength); //最大値
 		float yMin = 0.0f - p_ScrollPullLength;//最小値
@@ -282,22 +282,18 @@ public class ListViewBase<Type> : MonoBehaviour
 		}
 
 		if(m_ListObject.localPosition.x > xMin){
-			pos = m_ListObject.localPosition;
 			pos.x = xMin;
 			flag = true;
 		}
 		if(m_ListObject.localPosition.y < yMin){
-			pos = m_ListObject.localPosition;
 			pos.y = yMin;
 			flag = true;
 		}
 		if(m_ListObject.localPosition.x < xMax){
-			pos = m_ListObject.localPosition;
 			pos.x = xMax;
 			flag = true;
 		}
 		if(m_ListObject.localPosition.y > yMax){
-			pos = m_ListObject.localPosition;
 			pos.y = yMax;
 			flag = true;
 		}
