@@ -135,7 +135,7 @@ static partial class Scene {
 		zoom.ZoomMax = 10;
 		zoom.ZoomSpeed = 0.02f;
 		zoom.ZoomRate = 0.2f;
-		zoom.AnimationDuration = 30;
+		zoom.AnimationDuration = 1;
 		zoom.flickRotation = Add<FlickRotation>(Gui.PrizeItemLocator);
 		Gui.PrizeDetailCamera = cam;
 		Gui.PrizeDetailPinchZoom = zoom;

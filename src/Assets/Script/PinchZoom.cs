@@ -82,7 +82,7 @@ public class PinchZoom : MonoBehaviour
 		// 元の大きさからアニメーションを開始
 		if ( AnimationZoom )
 		{
-			mTarget -= (ZoomMax - ZoomMin)/ AnimationDuration;
+			mTarget -= (ZoomMax - ZoomMin) * Time.deltaTime / AnimationDuration;
 			SetZoom( mTarget );
 		}
 
