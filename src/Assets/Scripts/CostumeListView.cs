@@ -380,7 +380,7 @@ public class CostumeListView : ListViewBase<CostumeListObj> {
 		compTest = transform.FindChild("clip/list/"+obj.name+"/BarComp");
 		Transform comp = null;
 		comp = transform.FindChild("clip/list/"+obj.name+"/Comp");
-		if(compTest !=null||comp!=null){
+		if(compTest !=null&&comp!=null){
 			compTest.gameObject.SetActiveRecursively(false);
 			comp.gameObject.SetActiveRecursively(false);
 			if (Data.GetClotheLevel(obj.Index) == 4){
