@@ -2000,9 +2000,9 @@ public partial class GUIManager : MonoBehaviour
 		
 		//おやつのテキスト
 		string text = prizeParam.viewName[Property.LanguageIndex];
+		text = text.Replace("\r\n", " ");
 		text = text.Replace("\r", " ");
 		text = text.Replace("\n", " ");
-		text = text.Replace("\r\n", " ");
 		Debug.LogWarning(text);
 		exSpriteFont prizeText = PrizeMessageText.GetComponent<exSpriteFont>();
 		prizeText.text = text;

@@ -42,9 +42,9 @@ public class GUIFood : TweenMover
 		
 		if(TitleName!=null)
 		{
-			this.TitleName.text = data.viewName[Property.LanguageIndex].Replace("\r"," ")
-			                                                    .Replace("\n"," ")
-			                                                    .Replace("\r\n"," ");
+			this.TitleName.text = data.viewName[Property.LanguageIndex].Replace("\r\n"," ")
+			                                                    .Replace("\r"," ")
+			                                                    .Replace("\n"," ");
 			this.DescriptionText.text = data.description[Property.LanguageIndex];
 			this.DialogRewardText.text = RewardData.rewardDescription[Property.LanguageIndex];
 
