@@ -84,8 +84,8 @@ public class ShopListObj : ListObjBase {
 		}
 		tra = transform.FindChild("NoteText");
 		if( tra != null ) {
-			ShopSpeakerExplain = tra.GetComponent<exSpriteFont>();
-			ShopSpeakerExplain.text = GameStrings.GetString("ShopNotes");
+			ShopNotes = tra.GetComponent<exSpriteFont>();
+			ShopNotes.text = GameStrings.GetString("ShopNotes");
 		}
 	}
 	
