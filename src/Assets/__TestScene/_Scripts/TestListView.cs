@@ -155,8 +155,10 @@ public class TestListView
         if( Input.touchCount > 0 )
         {
             hitpos = Input.GetTouch(0).position;
-            
-
+            if( Input.GetTouch(0).phase != TouchPhase.Ended )
+            {
+                return;
+            }
         }
         else if( Input.GetMouseButtonUp( 0 ) ) 
         {
