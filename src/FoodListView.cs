@@ -350,6 +350,8 @@ public class FoodListView : ListViewBase<FoodListObj>
 		}
 
 		RewardImage.gameObject.SetActiveRecursively(true);
+		rewardText.topColor = new Color( 0.2578125f , 0 , 0.03125f , 1.0f );
+		rewardText.botColor = new Color( 0.2578125f , 0 , 0.03125f , 1.0f );
 		if(	( SweetsState.getSweetsNum( obj.Index * 3 ) == 0) ||
 			( SweetsState.getSweetsNum( obj.Index * 3 + 1 ) == 0) ||
 			( SweetsState.getSweetsNum( obj.Index * 3 + 2 ) == 0)
