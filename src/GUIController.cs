@@ -53,6 +53,10 @@ public class GUIController : MonoBehaviour
 	}
 	public void DebugMenuEnable( bool act )
 	{
+		if( Property.release == false && m_Debug == null && p_Debug != null )
+		{
+			m_Debug = (GameObject)Instantiate( p_Debug );
+		}
 		if( Property.release == false && m_Debug != null )
 		{
 			m_Debug.SetActiveRecursively( act );
