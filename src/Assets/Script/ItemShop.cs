@@ -98,6 +98,10 @@ public class ItemShop : MonoBehaviour
 	public void InvitationOwnerSucceed(string aCountString)
 	{
 		int aCount = int.Parse(aCountString);
+		if (aCount > inviteLimit && PlayerPrefs.GetInt("InviteCount",0) < inviteLimit)
+		{
+			aCount = inviteLimit;
+		}
 		if (aCount <= inviteLimit)
 		{
 			PurchasedItemState.addFeverCandyNum(aCount - PlayerPrefs.GetInt("InviteCount",0) );
