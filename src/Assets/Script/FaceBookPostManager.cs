@@ -17,12 +17,14 @@ public class FaceBookPostManager : MonoBehaviour
 	
 	IEnumerator PostImage() {
 		yield return new WaitForSeconds(3);
+		yield return new WaitForEndOfFrame();
 		
 		Texture2D tex	= new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 		
 		tex.ReadPixels(new Rect(0,0,Screen.width, Screen.height), 0, 0, false);
 		
 		byte[]	bytes	= tex.EncodeToPNG();
+		Destroy(tex);
 		
 		string	postMessage = string.Empty;
 				postMessage	+= GameStrings.GetString("GAME_TITLE");
