@@ -59,15 +59,6 @@ public class CollectionTests {
 		Assert.DoesNotContain("Exception", game.Errors);
 	}
 
-	// the dances below the bear's level are unlocked (danceUnlockPLv: bear LV 1 from player LV 0, LV 2 from 99)
-	[Fact]
-	public void DancesBelowTheBearsLevelAreUnlocked() {
-		if (ParameterEditor.sInstance == null) new GameObject("ParameterEditor").AddComponent(typeof(ParameterEditor));
-		ParameterEditor.sInstance.danceUnlockPLv = new[] { 0, 0, 99 };
-		KumaLvState.init();
-		Assert.Equal(new[] { true, false }, new[] { KumaLvState.isDanceUnlocked(0), KumaLvState.isDanceUnlocked(1) });
-	}
-
 	[Fact]
 	public void DanceListAndPreview() {
 		Game game = new Game();
@@ -210,5 +201,18 @@ public class ListScrollTests {
 		Assert.Equal(0.5f, lv.GetScrollPer());
 		list.transform.localPosition = new Vector3(-600, 0, 0);
 		Assert.Equal(1f, lv.GetScrollPer());
+	}
+}
+
+// J14's rule in process
+[Collection("prefs in process")]
+public class DanceRuleTests {
+	// the dances below the bear's level are unlocked (danceUnlockPLv: bear LV 1 from player LV 0, LV 2 from 99)
+	[Fact]
+	public void DancesBelowTheBearsLevelAreUnlocked() {
+		if (ParameterEditor.sInstance == null) new GameObject("ParameterEditor").AddComponent(typeof(ParameterEditor));
+		ParameterEditor.sInstance.danceUnlockPLv = new[] { 0, 0, 99 };
+		KumaLvState.init();
+		Assert.Equal(new[] { true, false }, new[] { KumaLvState.isDanceUnlocked(0), KumaLvState.isDanceUnlocked(1) });
 	}
 }

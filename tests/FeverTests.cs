@@ -43,17 +43,6 @@ public class FeverTests {
 		}
 	}
 
-	// the hunger's time is saved on a system in one language and read back after the system's language changed
-	[Fact]
-	public void HungerTimeSavedInOneLanguageLoadsInAnother() {
-		if (ParameterEditor.sInstance == null) ((ParameterEditor)new UnityEngine.GameObject("ParameterEditor").AddComponent(typeof(ParameterEditor))).hungryReduceInrervalHour = 1;
-		CultureInfo.CurrentCulture = new CultureInfo("th-TH");
-		HungryState.save();
-		CultureInfo.CurrentCulture = new CultureInfo("en-US");
-		HungryState.load();
-		Assert.InRange((DateTime.Now - HungryState.getHungryDateTime()).TotalMinutes, 0, 1);
-	}
-
 	[Fact]
 	public void FullHungerBringsTheFeverSlotThenFever() {
 		// the forced FEVER slot drops the fever coin; in the fever a slot coin with seed 1869 draws FEVER again (a combo)
@@ -99,5 +88,21 @@ public class FeverTests {
 		Assert.Equal("0", game.Saved("9999_shopFeverCandy"));
 		Assert.Equal(2, o.Sum(p => Lines(p, "Fever effect: on").Length));	// the second fever's particles too
 		Assert.DoesNotContain("Exception", game.Errors);
+	}
+}
+
+// J9's rule in process
+[Collection("prefs in process")]
+public class HungerRuleTests {
+	// the hunger's time is saved on a system in one language and read back after the system's language changed
+	[Fact]
+	public void HungerTimeSavedInOneLanguageLoadsInAnother() {
+		if (ParameterEditor.sInstance == null) new UnityEngine.GameObject("ParameterEditor").AddComponent(typeof(ParameterEditor));
+		ParameterEditor.sInstance.hungryReduceInrervalHour = 1;
+		CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+		HungryState.save();
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		HungryState.load();
+		Assert.InRange((DateTime.Now - HungryState.getHungryDateTime()).TotalMinutes, 0, 1);
 	}
 }
