@@ -37,21 +37,11 @@ public static class Host {
 		Input.NextFrame();
 		StartNew();
 		foreach (MonoBehaviour b in behaviours.ToArray()) if (Live(b) && b.started) Call(b, "Update");
-		foreach (Coroutine c in coroutines.ToArray()) {
-			if (c.done) continue;
-			if (Object.Dead(c.owner) || !c.owner.go.activeInHierarchy) c.done = true;
-			else if (c.Ready) c.Step();
-		}
-		coroutines.RemoveAll(c => c.done);
+		RunCoroutines();
 		foreach (MonoBehaviour b in behaviours.ToArray()) if (Live(b) && b.started) Call(b, "LateUpdate");
 		drawing = true;
-		foreach (Coroutine c in coroutines.ToArray()) {
-			if (c.done || !c.endOfFrame || Time.frames < c.frame) continue;
-			if (Object.Dead(c.owner) || !c.owner.go.activeInHierarchy) c.done = true;
-			else c.Step();
-		}
+		RunCoroutines();	// those that wait for the end of the frame
 		drawing = false;
-		coroutines.RemoveAll(c => c.done);
 		StartNew();	// what this frame made has started before the physics step reports its contacts, as in Unity
 		Physics.Contacts();
 		List<KeyValuePair<Object, double>> due = doomed.FindAll(p => Time.now + 1e-5 >= p.Value);
@@ -121,6 +111,15 @@ public static class Host {
 			Animation a = c as Animation;
 			if (a != null && enabling && a.playAutomatically && a.clip != null && !a.isPlaying) a.Play();
 		}
+	}
+
+	static void RunCoroutines() {
+		foreach (Coroutine c in coroutines.ToArray()) {
+			if (c.done) continue;
+			if (Object.Dead(c.owner) || !c.owner.go.activeInHierarchy) c.done = true;
+			else if (c.Ready) c.Step();
+		}
+		coroutines.RemoveAll(c => c.done);
 	}
 
 	static void Kill(GameObject g) { g.destroyed = true; foreach (Component c in g.comps) c.destroyed = true; }

@@ -195,7 +195,7 @@ public sealed class Coroutine : YieldInstruction {
 	internal double time;
 	internal Coroutine wait;
 	internal bool endOfFrame;
-	internal bool Ready { get { return !endOfFrame && Time.frames >= frame && Time.now + 1e-5 >= time && (wait == null || wait.done); } }
+	internal bool Ready { get { return endOfFrame == Host.drawing && Time.frames >= frame && Time.now + 1e-5 >= time && (wait == null || wait.done); } }
 	// runs the routine to its next yield
 	internal void Step() {
 		bool more;
