@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using System.Security.Cryptography;
 
 [System.Serializable]
 public class Prize
