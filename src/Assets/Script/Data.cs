@@ -1113,9 +1113,7 @@ public static class Data
 	/// <returns>The ending check.</returns>
 	public static int GetEndingCheck ()
 	{
-		int clotheNum = PlayerPrefs.GetInt (Property.SaveVersion() + "ENDING_CHECK", 0);
-		
-		return (clotheNum);
+		return PlayerPrefs.GetInt (Property.SaveVersion() + "ENDING_CHECK", 0);
 	}
 	
 	/// <summary>

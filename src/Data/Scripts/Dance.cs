@@ -10,9 +10,7 @@ public class Dance
 	
 		public Texture2D DanceTexture{
 				get {
-						int tmp_int = index + 1;
-						Texture2D tmpTex = (Texture2D) Resources.Load ("Dances/" + tmp_int);
-						return tmpTex;
+						return (Texture2D) Resources.Load ("Dances/" + (index + 1));
 				}
 
 		}

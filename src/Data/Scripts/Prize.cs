@@ -20,8 +20,7 @@ public class Prize
 	
 		public GameObject PrizeObject{
 				get {
-						GameObject copyItem = (GameObject) Resources.Load ("Food/Food" + string.Format ("{0:D3}", Index));
-						return copyItem;
+						return (GameObject) Resources.Load ("Food/Food" + string.Format ("{0:D3}", Index));
 				}
 		}
 	

@@ -407,8 +407,7 @@ public class TouchParameter
 
 	public GameObject LoadObject(string path)
 	{
-		GameObject binder = (GameObject) Resources.Load(path);
-		return binder;
+		return (GameObject) Resources.Load(path);
 	}
 
 	private string[] m_ObjectNames;

@@ -109,8 +109,7 @@ public static class Native {
 
 		AndroidJavaClass javaClass = new AndroidJavaClass(Property.BundleIdentifier+".AppHelper");
 		if (javaClass != null) {
-			int ret = javaClass.CallStatic<int>("getSoundResume");
-			return ret;
+			return javaClass.CallStatic<int>("getSoundResume");
 		}
 		return 0;
 	}
