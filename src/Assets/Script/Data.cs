@@ -1050,9 +1050,9 @@ public static class Data
 	/// <returns><c>true</c>, if new stage, <c>false</c> otherwise.</returns>
 	public static bool IsNewStage (int num)
 	{
-		int clotheNum = PlayerPrefs.GetInt (Property.SaveVersion() + "NEW_STAGE_" + num, 0);
+		int newStage = PlayerPrefs.GetInt (Property.SaveVersion() + "NEW_STAGE_" + num, 0);
 		
-		return (clotheNum > 0);
+		return (newStage > 0);
 	}
 
 	/// <summary>
@@ -1074,9 +1074,9 @@ public static class Data
 	/// <returns><c>true</c>, if candy message was shown, <c>false</c> otherwise.</returns>
 	public static bool IsCandyMsg (int num)
 	{
-		int clotheNum = PlayerPrefs.GetInt (Property.SaveVersion() + "GETCANDY_MESSAGE_" + num, 0);
+		int candyMsg = PlayerPrefs.GetInt (Property.SaveVersion() + "GETCANDY_MESSAGE_" + num, 0);
 		
-		return (clotheNum > 0);
+		return (candyMsg > 0);
 	}
 
 	public static void SetCandyMsg(int num) 
@@ -1094,11 +1094,11 @@ public static class Data
 		if (Data.GetEndingCheck () == 0) {
 			bool dance = Data.GetDanceUnlockRate () >= 1.0f;
 			bool clothe = Data.GetClotheUnlockRate () >= 1.0f;
-			bool kuma = Data.GetFoodUnlockRate () >= 1.0f;
+			bool food = Data.GetFoodUnlockRate () >= 1.0f;
 			bool stage = Data.GetStageUnlockRate () >= 1.0f;
 
 			// 全部100%
-			if (dance && clothe && kuma && stage) {
+			if (dance && clothe && food && stage) {
 				// エンディング
 				Data.SetEndingCheck (1);	// クリアしました
 			}
