@@ -762,7 +762,7 @@ public class KumaActionManager : MonoBehaviour {
      * プレビューモーション開始
      */
 	public bool CheckPreviewMode() {
-		if (interMode == 0)
+		if (interMode == InterruptMode.Preview)
 			return false;
 		if (CheckPrioriry(InterruptMode.Preview) == false) {
 			return false;
@@ -1078,10 +1078,10 @@ public class KumaActionManager : MonoBehaviour {
 			anim.speed = danceSpeed;
 		}
         
-        checkAnimationName = table[(int)State.PreMove].ToString();
+        checkAnimationName = table[(int)Actions.Rest].ToString();
         clip               = kumaObj.animation.GetClip(checkAnimationName);
 		danceObj.animation.AddClip(clip, checkAnimationName);
-        AnimationState end = danceObj.animation.CrossFadeQueued(table[(int)State.PreMove].ToString(), 0.5f, QueueMode.CompleteOthers);
+        AnimationState end = danceObj.animation.CrossFadeQueued(table[(int)Actions.Rest].ToString(), 0.5f, QueueMode.CompleteOthers);
 		end.speed = danceSpeed;
 		danceObj.animation.wrapMode = WrapMode.Once;
 		
@@ -1161,14 +1161,14 @@ public class KumaActionManager : MonoBehaviour {
 
 			if (passed > 0.5f && triggeredQueue == false) {
                 AnimationState state = danceObj.animation.CrossFadeQueued(currentDanceName, 0.5f, QueueMode.CompleteOthers);
-                AnimationState idle = danceObj.animation.CrossFadeQueued(table[(int)State.PreMove].ToString(), 0.5f, QueueMode.CompleteOthers);
+                AnimationState idle = danceObj.animation.CrossFadeQueued(table[(int)Actions.Rest].ToString(), 0.5f, QueueMode.CompleteOthers);
 				float danceSpeed = GetMotionSpeed();
                 state.speed = danceSpeed;
                 idle.speed = danceSpeed;
 				triggeredQueue = true;
 			}
 		}
-        else if (danceObj.animation.IsPlaying(table[(int)State.PreMove].ToString())) {
+        else if (danceObj.animation.IsPlaying(table[(int)Actions.Rest].ToString())) {
 			triggeredQueue = false;
         }
 
