@@ -977,8 +977,8 @@ public class KumaActionManager : MonoBehaviour {
 		
 		kumaObj.rigidbody.isKinematic = true;
 		Vector3 velocity = calculateVelocity	( kumaObj.transform.position, dancePosition);
-		Vector3 velocity2 = new Vector3(0, -velocity.y * 2, 0);
-		setCurve(kumaObj.transform.position, dancePosition, velocity, velocity2);
+		Vector3 endVelocity = new Vector3(0, -velocity.y * 2, 0);
+		setCurve(kumaObj.transform.position, dancePosition, velocity, endVelocity);
 
 		setMotion(Actions.Float, 0.5f, true);
 		setState(State.PreDance);
@@ -1097,8 +1097,8 @@ public class KumaActionManager : MonoBehaviour {
 		isJumping = true;
 		
 		Vector3 velocity = calculateVelocity	( kumaObj.transform.position, positions[0]);
-		Vector3 velocity2 = new Vector3(0, -velocity.y * 2, 0);
-		setCurve(kumaObj.transform.position, positions[0], velocity, velocity2);
+		Vector3 endVelocity = new Vector3(0, -velocity.y * 2, 0);
+		setCurve(kumaObj.transform.position, positions[0], velocity, endVelocity);
 		
 		setMotion(nextAct.Motion, 0.5f, true);
 		setState(State.PostDance);
@@ -1123,8 +1123,8 @@ public class KumaActionManager : MonoBehaviour {
 		isJumping = true;
 		
 		Vector3 velocity = calculateVelocity	( kumaObj.transform.position, positions[0]);
-		Vector3 velocity2 = new Vector3(0, -velocity.y * 2, 0);
-		setCurve(kumaObj.transform.position, positions[0], velocity, velocity2);
+		Vector3 endVelocity = new Vector3(0, -velocity.y * 2, 0);
+		setCurve(kumaObj.transform.position, positions[0], velocity, endVelocity);
 		setState(State.PreMove);
 	}
 
@@ -1293,12 +1293,12 @@ public class KumaActionManager : MonoBehaviour {
 			GameObject prizePref = ParameterEditor.sInstance.PrizeList[eatSweetsNo].PrizeObject;
 			if (prizePref != null) {
 				Vector3 pos = go.transform.position;
-				GameObject camp = (GameObject)GameObject.Instantiate(prizePref, pos, prizePref.transform.rotation);
-				camp.rigidbody.useGravity = false;
-				if (camp.collider != null) {
-					camp.collider.enabled = false;
+				GameObject prizeObj = (GameObject)GameObject.Instantiate(prizePref, pos, prizePref.transform.rotation);
+				prizeObj.rigidbody.useGravity = false;
+				if (prizeObj.collider != null) {
+					prizeObj.collider.enabled = false;
 				} else {
-					Collider[] cs = camp.GetComponentsInChildren<Collider>();
+					Collider[] cs = prizeObj.GetComponentsInChildren<Collider>();
 					if (cs.Length > 0) {
 						foreach (Collider child in cs) {
 							child.collider.enabled = false;
@@ -1309,7 +1309,7 @@ public class KumaActionManager : MonoBehaviour {
 				setMotion(Actions.Eat, 2f, true);
 
 				eatPassedTime = 0.0f;
-				eatingObj = camp;
+				eatingObj = prizeObj;
 			}
 		}
 	}
@@ -1321,9 +1321,9 @@ public class KumaActionManager : MonoBehaviour {
 			if (eatingObj != null) {
 				// エフェクト等はSpawnPointに依存
 				GameObject spawnPoint = eatSpawnPoint;
-				GameObject sameke = (GameObject)GameObject.Instantiate(spawnPoint.GetComponent<EatPointSpawner>().eatParticle.gameObject);
-				sameke.transform.position = eatingObj.transform.position;
-                sameke.particleEmitter.Emit();
+				GameObject particle = (GameObject)GameObject.Instantiate(spawnPoint.GetComponent<EatPointSpawner>().eatParticle.gameObject);
+				particle.transform.position = eatingObj.transform.position;
+                particle.particleEmitter.Emit();
                 GameObject.Instantiate(spawnPoint.GetComponent<EatPointSpawner>().sound);
 				deleteEatingObject();
 			}
@@ -1413,8 +1413,8 @@ public class KumaActionManager : MonoBehaviour {
 		setState(State.PreEat);
 		
 		Vector3 velocity = calculateVelocity	( kumaObj.transform.position, eatPosition);
-		Vector3 velocity2 = new Vector3(0, -velocity.y * 2, 0);
-		setCurve(kumaObj.transform.position, eatPosition, velocity, velocity2);
+		Vector3 endVelocity = new Vector3(0, -velocity.y * 2, 0);
+		setCurve(kumaObj.transform.position, eatPosition, velocity, endVelocity);
 	}
 	
 	private void updatePositionAtEat() {
@@ -1664,8 +1664,8 @@ public class KumaActionManager : MonoBehaviour {
 
         if (nextAct.InterpolateType == 2) {
             Vector3 velocity = calculateVelocity(kumaObj.transform.position, positions[nextAct.Point]);
-            Vector3 velocity2 = new Vector3(0, -velocity.y * 2, 0);
-            setCurve(kumaObj.transform.position, positions[nextAct.Point], velocity, velocity2);
+            Vector3 endVelocity = new Vector3(0, -velocity.y * 2, 0);
+            setCurve(kumaObj.transform.position, positions[nextAct.Point], velocity, endVelocity);
 
             isJumping = true;
         }
@@ -1857,9 +1857,9 @@ public class KumaActionManager : MonoBehaviour {
 				continue;
 			}
 
-			float tmp = (this.kumaObj.transform.position - t.gameObject.transform.position).sqrMagnitude;
-			if (minDistance > tmp) {
-				minDistance = tmp;
+			float distance = (this.kumaObj.transform.position - t.gameObject.transform.position).sqrMagnitude;
+			if (minDistance > distance) {
+				minDistance = distance;
 				findCoin = t;
 			}
 		}
