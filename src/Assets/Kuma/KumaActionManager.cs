@@ -418,8 +418,7 @@ public class KumaActionManager : MonoBehaviour {
 			shadow.active = true;
 
 		RaycastHit hit;
-		Vector3 offset = shadowOffset;
-		Vector3 origin = shadowCasterObj.transform.position + offset;
+		Vector3 origin = shadowCasterObj.transform.position + shadowOffset;
 
 		if (Physics.Raycast(origin, -Vector3.up, out hit, 100, Common.LayerMask(Common.Layer.BACKGROUND))) {
 			if (Mathf.Abs(hit.distance) > 0.0f) {
@@ -1000,7 +999,7 @@ public class KumaActionManager : MonoBehaviour {
 		}
 
 		AnimationState anim;
-		string name = currentDanceName.ToString();
+		string name = currentDanceName;
 		bool dScene = (name.IndexOf("L") >= 0);
 		bool pScene = (name.IndexOf("P") >= 0);
 
@@ -1052,8 +1051,7 @@ public class KumaActionManager : MonoBehaviour {
 			
 			if (pScene) {
                 int pi = int.Parse(currentDanceName.Replace("P", string.Empty));
-                string t = "P" + string.Format("{0:D2}", pi);
-				checkAnimationName = t;
+				checkAnimationName = "P" + string.Format("{0:D2}", pi);
 				clip = kumaObj.animation.GetClip(checkAnimationName);
                 danceObj.animation.AddClip(clip, checkAnimationName);
 				anim = danceObj.animation.CrossFadeQueued(checkAnimationName, 0.5f, QueueMode.CompleteOthers);
@@ -1518,7 +1516,7 @@ public class KumaActionManager : MonoBehaviour {
                 setMotion(Actions.Rest, 1.5f);
             }
 
-			if (doTripAtRun && !doTripTriggered && Mathf.RoundToInt(passedTimeUpdated * 1000.0f) > (int)(moveTime / 2)) {
+			if (doTripAtRun && !doTripTriggered && Mathf.RoundToInt(passedTimeUpdated * 1000.0f) > moveTime / 2) {
 				doTripAtRun = false;
 				doTripTriggered = true;
 				InterruptAction(Actions.TripGetup, 1300, false);
@@ -1633,8 +1631,7 @@ public class KumaActionManager : MonoBehaviour {
                 startDance(InterruptMode.Dance);
                 break;
 			case 3: // コイン
-				bool ok = StartThrowMode();
-				if (!ok) {
+				if (!StartThrowMode()) {
 					selectNextMotion();
 				}
 				break;
@@ -1890,8 +1887,7 @@ public class KumaActionManager : MonoBehaviour {
 		}
 
 		Vector3 dest = throwToOK ? throwPointOK.transform.position : throwPointNG.transform.position;
-		Vector3 velocity = calculateVelocity(targetCoin.transform.position, dest);
-		coinVelocity = velocity;
+		coinVelocity = calculateVelocity(targetCoin.transform.position, dest);
 		coinVelocity.y += 20.0f;
 
 		interMode = InterruptMode.Throw;
