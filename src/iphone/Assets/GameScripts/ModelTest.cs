@@ -187,12 +187,12 @@ public class ModelTest : MonoBehaviour {
 		System.Collections.Hashtable dt = KAM.DanceTable;
 
 		anim = null;
-		anim = new AnimationClip[95];
-		for( int i = 0; i < 28; i++ ) {
+		anim = new AnimationClip[(int)KumaActionManager.Actions.MAX + (int)KumaActionManager.DanceActions.MAX];
+		for( int i = 0; i < (int)KumaActionManager.Actions.MAX; i++ ) {
 			anim[i] = animation.GetClip(nt[i].ToString());
 		}
-		for( int i = 0; i < 67; i++ ) {
-			anim[28+i] = animation.GetClip(dt[i].ToString());
+		for( int i = 0; i < (int)KumaActionManager.DanceActions.MAX; i++ ) {
+			anim[(int)KumaActionManager.Actions.MAX+i] = animation.GetClip(dt[i].ToString());
 		}
 
 		KAM.Reset();
