@@ -57,12 +57,12 @@ public class KumaModelUI : MonoBehaviour {
 
 			DanceParam dap = ParamManager.GetDanceParamId(dance);
 			if( dap != null ) {
-					AnimationClip wat;
+					AnimationClip clip;
 					if( play ) {
-						wat = KumaActionManager.Instance.kumaObj.animation.GetClip(dap.loadAnimClipName);
-						if( wat != null ) {
+						clip = KumaActionManager.Instance.kumaObj.animation.GetClip(dap.loadAnimClipName);
+						if( clip != null ) {
 							m_DanceName = dap.loadAnimClipName;
-							obj.animation.AddClip(wat,dap.loadAnimClipName);
+							obj.animation.AddClip(clip,dap.loadAnimClipName);
 							obj.animation.playAutomatically = play;
 							obj.animation.wrapMode = WrapMode.Loop;
 							AnimationState st = obj.animation.PlayQueued(dap.loadAnimClipName);
@@ -70,10 +70,10 @@ public class KumaModelUI : MonoBehaviour {
 						}
 					} else {
 						string storeAnim = "02_walk";
-						wat = KumaActionManager.Instance.kumaObj.animation.GetClip(storeAnim);
+						clip = KumaActionManager.Instance.kumaObj.animation.GetClip(storeAnim);
 
-						if( wat != null ) {
-							obj.animation.AddClip(wat,storeAnim);
+						if( clip != null ) {
+							obj.animation.AddClip(clip,storeAnim);
 							obj.animation.playAutomatically = play;
 							obj.animation.wrapMode = WrapMode.Loop;
 							AnimationState st = obj.animation.PlayQueued(storeAnim);
