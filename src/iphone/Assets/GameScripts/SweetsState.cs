@@ -209,7 +209,7 @@ public static class SweetsState {
 		// Create prize
 		GameObject prizeObj = (GameObject)Object.Instantiate(prize.PrizeObject, sweetSpawnPoint.transform.position, prize.PrizeObject.transform.rotation);
 		prizeObj.name = "Food" + (prize.Index < 10 ? ("0" + prize.Index.ToString()) : prize.Index.ToString());
-		prizeObj.layer = 12;
+		prizeObj.layer = (int)Common.Layer.PUSHOBJECT;
 		
 		// Give the prize a random rotation
 		prizeObj.transform.localRotation = Quaternion.Euler(Random.Range(0, 360), Random.Range(0, 360), Random.Range(0, 360));
