@@ -141,7 +141,7 @@ public static class KumaLvState {
 	/// 熊レベルの到達率
 	/// </summary>
 	public static float getAchievementRate () {
-		return (float)kumaLv/20.0f;
+		return (float)kumaLv/MAX_KUMA_LV;
 	}
 	
 	private static void setPreNextPoint () {
@@ -158,10 +158,7 @@ public static class KumaLvState {
 	}
 				
 	private static int nextLvPoint (int l) {
-		int p = 0;
-		p = point[l];
-
-		return p;
+		return point[l];
 	}
 	
 	public static bool getRarioValueChanged()
