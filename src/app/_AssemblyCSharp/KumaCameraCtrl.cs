@@ -141,11 +141,7 @@ public class KumaCameraCtrl : MonoBehaviour
 	/// <returns>The kuma rotation.</returns>
 	Quaternion GetKumaRotation()
 	{
-		Quaternion quat;
-		
-		quat = m_KumaSkin.bones [6].rotation;
-
-		return quat;
+		return m_KumaSkin.bones [6].rotation;
 	}
 
 	/// <summary>
