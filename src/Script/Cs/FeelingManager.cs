@@ -98,8 +98,6 @@ public class FeelingManager : MonoBehaviour
 	private Vector3 GetKumaPosition()
 	{
 		int headbone = 6;
-		Vector3 kumapoision = m_KumaSkin.bones[headbone].position;
-
-		return kumapoision;
+		return m_KumaSkin.bones[headbone].position;
 	}
 }
