@@ -63,7 +63,7 @@ public static class Easing
 		
 		public static float EaseOut (float t, float b, float c, float d)
 		{
-			return c * ((float)-Mathf.Pow (2, -10 * t / d) + 1) + b;
+			return c * (-Mathf.Pow (2, -10 * t / d) + 1) + b;
 		}
 
 		public static float EaseInOut (float t, float b, float c, float d)
@@ -73,7 +73,7 @@ public static class Easing
 				return c / 2 * Mathf.Pow (2, 10 * (t - 1)) + b;
 
 			t--;
-			return c / 2 * ((float)-Mathf.Pow (2, -10 * t) + 2) + b;
+			return c / 2 * (-Mathf.Pow (2, -10 * t) + 2) + b;
 
 		}
 
