@@ -17,32 +17,32 @@ public static class Curve
 	private static float combi (int m, int n)
 	{
 		int f;
-		int samplem = 1;
+		int result = 1;
 		f = m;
 		for (int cnt = 1; cnt <= n; cnt++) {
-			samplem = samplem * f / cnt;
+			result = result * f / cnt;
 			f--;
 		}
 		
-		return samplem;
+		return result;
 	}
 	
 	public static Vector3 Ferguson (Vector3 sPos, Vector3 dPos, Vector3 sVel, Vector3 dVel, float time)
 	{
 		Vector3 ret	= Vector3.zero;
 
-		float ti = Mathf.Pow (time, 3);
-		float si = Mathf.Pow (time, 2);
-		float sa = Mathf.Pow (time, 1);
+		float t3 = Mathf.Pow (time, 3);
+		float t2 = Mathf.Pow (time, 2);
+		float t1 = Mathf.Pow (time, 1);
 
-		Vector3 pt0Pos = (ti * 2 + si * -3 + sa * 0 + 1 * 1) * sPos;
-		Vector3 pt3Pos = (ti * (-2) + si * 3 + sa * 0 + 1 * 0) * dPos;
-		Vector3 dVelPos =  (ti * 1 + si * -2 + sa * 1 + 1 * 0) * sVel;
-		Vector3 dVelPos2 = (ti * 1 + si * -1 + sa * 0 + 1 * 0) * dVel;
+		Vector3 pt0Pos = (t3 * 2 + t2 * -3 + t1 * 0 + 1 * 1) * sPos;
+		Vector3 pt3Pos = (t3 * (-2) + t2 * 3 + t1 * 0 + 1 * 0) * dPos;
+		Vector3 sVelPos =  (t3 * 1 + t2 * -2 + t1 * 1 + 1 * 0) * sVel;
+		Vector3 dVelPos = (t3 * 1 + t2 * -1 + t1 * 0 + 1 * 0) * dVel;
 
-		ret.x = pt0Pos.x + pt3Pos.x + dVelPos.x + dVelPos2.x;
-		ret.y = pt0Pos.y + pt3Pos.y + dVelPos.y + dVelPos2.y;
-		ret.z = pt0Pos.z + pt3Pos.z + dVelPos.z + dVelPos2.z;
+		ret.x = pt0Pos.x + pt3Pos.x + sVelPos.x + dVelPos.x;
+		ret.y = pt0Pos.y + pt3Pos.y + sVelPos.y + dVelPos.y;
+		ret.z = pt0Pos.z + pt3Pos.z + sVelPos.z + dVelPos.z;
 		
 		return ret;
 	}
