@@ -23,9 +23,9 @@ public static class ClothState
 
 		Data.SetClotheExp( CurrentCloth, Data.GetClotheExp( CurrentCloth )+1 );
 
-		ClotheParam param00= ParamManager.GetClotheParamId( CurrentCloth );
-		DanceParam param01= ParamManager.GetDanceParamId( param00.danceId );
-		if ( Data.GetClotheExp( CurrentCloth ) >= param00.expTable[currentLevel] )
+		ClotheParam param= ParamManager.GetClotheParamId( CurrentCloth );
+		DanceParam danceParam= ParamManager.GetDanceParamId( param.danceId );
+		if ( Data.GetClotheExp( CurrentCloth ) >= param.expTable[currentLevel] )
 		{
 			Data.SetClotheLevel( CurrentCloth, currentLevel+1 );
 			Data.SetClotheExp( CurrentCloth, 0 );
@@ -34,7 +34,7 @@ public static class ClothState
 			{
 				GUIManager.SetMessage( MESSAGETYPE.COSTUME_MAX );
 				GUIManager.SetMessage( MESSAGETYPE.NEWDANCE_COSTUME );
-				Data.SetUnlockDance( (int)param01.action,1);
+				Data.SetUnlockDance( (int)danceParam.action,1);
 				CheckUnlock ();
 			}
 			
@@ -150,7 +150,7 @@ public static class ClothState
 		{
 			candyParam = ParamManager.GetCandyParameter();
 		}
-		CandyParam param00 = null;
+		CandyParam param = null;
 		int flag = 0;	
 		for (int i=0; i < candyParam.list.Length; i++)
 		{								
@@ -159,33 +159,33 @@ public static class ClothState
 			}
 			
 			flag = 0;
-			param00 = candyParam.list[ i ];
-			if ( param00.isCoin == true ) {
-				if ( LvState.getNowPoint() >= param00.targetCoinCount ) {
+			param = candyParam.list[ i ];
+			if ( param.isCoin == true ) {
+				if ( LvState.getNowPoint() >= param.targetCoinCount ) {
 					flag+=1;
 				}
 			}else {
 				flag+=1;
 			}
 			
-			if ( param00.isFever == true ) {
-				if ( CoinState.getCoinCount() >= param00.targetFeverCoin ) {
+			if ( param.isFever == true ) {
+				if ( CoinState.getCoinCount() >= param.targetFeverCoin ) {
 					flag+=10;
 				}
 			}else {
 				flag+=10;
 			}
 			
-			if ( param00.isStage == true ) {
-				if ( Data.GetStageUnlock( param00.targetStage ) == true && Data.IsCurrentedStage( param00.targetStage ) == true ) {
+			if ( param.isStage == true ) {
+				if ( Data.GetStageUnlock( param.targetStage ) == true && Data.IsCurrentedStage( param.targetStage ) == true ) {
 					flag+=100;
 				}
 			}else {
 				flag+=100;
 			}
 			
-			if ( param00.isCostume == true ) {
-				if ( Data.GetClotheLevel( param00.targetCosID ) >= 4 ) {
+			if ( param.isCostume == true ) {
+				if ( Data.GetClotheLevel( param.targetCosID ) >= 4 ) {
 					flag+=1000;
 				}
 			}else {
