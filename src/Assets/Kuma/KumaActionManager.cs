@@ -418,8 +418,7 @@ public class KumaActionManager : MonoBehaviour {
 			shadow.active = true;
 
 		RaycastHit hit;
-		Vector3 offset = shadowOffset;
-		Vector3 origin = shadowCasterObj.transform.position + offset;
+		Vector3 origin = shadowCasterObj.transform.position + shadowOffset;
 
 		if (Physics.Raycast(origin, -Vector3.up, out hit, 100, Common.LayerMask(Common.Layer.BACKGROUND))) {
 			if (Mathf.Abs(hit.distance) > 0.0f) {
@@ -762,7 +761,7 @@ public class KumaActionManager : MonoBehaviour {
      * プレビューモーション開始
      */
 	public bool CheckPreviewMode() {
-		if (interMode == 0)
+		if (interMode == InterruptMode.Preview)
 			return false;
 		if (CheckPrioriry(InterruptMode.Preview) == false) {
 			return false;
@@ -977,8 +976,8 @@ public class KumaActionManager : MonoBehaviour {
 		
 		kumaObj.rigidbody.isKinematic = true;
 		Vector3 velocity = calculateVelocity	( kumaObj.transform.position, dancePosition);
-		Vector3 velocity2 = new Vector3(0, -velocity.y * 2, 0);
-		setCurve(kumaObj.transform.position, dancePosition, velocity, velocity2);
+		Vector3 endVelocity = new Vector3(0, -velocity.y * 2, 0);
+		setCurve(kumaObj.transform.position, dancePosition, velocity, endVelocity);
 
 		setMotion(Actions.Float, 0.5f, true);
 		setState(State.PreDance);
@@ -1000,7 +999,7 @@ public class KumaActionManager : MonoBehaviour {
 		}
 
 		AnimationState anim;
-		string name = currentDanceName.ToString();
+		string name = currentDanceName;
 		bool dScene = (name.IndexOf("L") >= 0);
 		bool pScene = (name.IndexOf("P") >= 0);
 
@@ -1052,8 +1051,7 @@ public class KumaActionManager : MonoBehaviour {
 			
 			if (pScene) {
                 int pi = int.Parse(currentDanceName.Replace("P", string.Empty));
-                string t = "P" + string.Format("{0:D2}", pi);
-				checkAnimationName = t;
+				checkAnimationName = "P" + string.Format("{0:D2}", pi);
 				clip = kumaObj.animation.GetClip(checkAnimationName);
                 danceObj.animation.AddClip(clip, checkAnimationName);
 				anim = danceObj.animation.CrossFadeQueued(checkAnimationName, 0.5f, QueueMode.CompleteOthers);
@@ -1078,10 +1076,10 @@ public class KumaActionManager : MonoBehaviour {
 			anim.speed = danceSpeed;
 		}
         
-        checkAnimationName = table[(int)State.PreMove].ToString();
+        checkAnimationName = table[(int)Actions.Rest].ToString();
         clip               = kumaObj.animation.GetClip(checkAnimationName);
 		danceObj.animation.AddClip(clip, checkAnimationName);
-        AnimationState end = danceObj.animation.CrossFadeQueued(table[(int)State.PreMove].ToString(), 0.5f, QueueMode.CompleteOthers);
+        AnimationState end = danceObj.animation.CrossFadeQueued(table[(int)Actions.Rest].ToString(), 0.5f, QueueMode.CompleteOthers);
 		end.speed = danceSpeed;
 		danceObj.animation.wrapMode = WrapMode.Once;
 		
@@ -1097,8 +1095,8 @@ public class KumaActionManager : MonoBehaviour {
 		isJumping = true;
 		
 		Vector3 velocity = calculateVelocity	( kumaObj.transform.position, positions[0]);
-		Vector3 velocity2 = new Vector3(0, -velocity.y * 2, 0);
-		setCurve(kumaObj.transform.position, positions[0], velocity, velocity2);
+		Vector3 endVelocity = new Vector3(0, -velocity.y * 2, 0);
+		setCurve(kumaObj.transform.position, positions[0], velocity, endVelocity);
 		
 		setMotion(nextAct.Motion, 0.5f, true);
 		setState(State.PostDance);
@@ -1123,8 +1121,8 @@ public class KumaActionManager : MonoBehaviour {
 		isJumping = true;
 		
 		Vector3 velocity = calculateVelocity	( kumaObj.transform.position, positions[0]);
-		Vector3 velocity2 = new Vector3(0, -velocity.y * 2, 0);
-		setCurve(kumaObj.transform.position, positions[0], velocity, velocity2);
+		Vector3 endVelocity = new Vector3(0, -velocity.y * 2, 0);
+		setCurve(kumaObj.transform.position, positions[0], velocity, endVelocity);
 		setState(State.PreMove);
 	}
 
@@ -1161,14 +1159,14 @@ public class KumaActionManager : MonoBehaviour {
 
 			if (passed > 0.5f && triggeredQueue == false) {
                 AnimationState state = danceObj.animation.CrossFadeQueued(currentDanceName, 0.5f, QueueMode.CompleteOthers);
-                AnimationState idle = danceObj.animation.CrossFadeQueued(table[(int)State.PreMove].ToString(), 0.5f, QueueMode.CompleteOthers);
+                AnimationState idle = danceObj.animation.CrossFadeQueued(table[(int)Actions.Rest].ToString(), 0.5f, QueueMode.CompleteOthers);
 				float danceSpeed = GetMotionSpeed();
                 state.speed = danceSpeed;
                 idle.speed = danceSpeed;
 				triggeredQueue = true;
 			}
 		}
-        else if (danceObj.animation.IsPlaying(table[(int)State.PreMove].ToString())) {
+        else if (danceObj.animation.IsPlaying(table[(int)Actions.Rest].ToString())) {
 			triggeredQueue = false;
         }
 
@@ -1293,12 +1291,12 @@ public class KumaActionManager : MonoBehaviour {
 			GameObject prizePref = ParameterEditor.sInstance.PrizeList[eatSweetsNo].PrizeObject;
 			if (prizePref != null) {
 				Vector3 pos = go.transform.position;
-				GameObject camp = (GameObject)GameObject.Instantiate(prizePref, pos, prizePref.transform.rotation);
-				camp.rigidbody.useGravity = false;
-				if (camp.collider != null) {
-					camp.collider.enabled = false;
+				GameObject prizeObj = (GameObject)GameObject.Instantiate(prizePref, pos, prizePref.transform.rotation);
+				prizeObj.rigidbody.useGravity = false;
+				if (prizeObj.collider != null) {
+					prizeObj.collider.enabled = false;
 				} else {
-					Collider[] cs = camp.GetComponentsInChildren<Collider>();
+					Collider[] cs = prizeObj.GetComponentsInChildren<Collider>();
 					if (cs.Length > 0) {
 						foreach (Collider child in cs) {
 							child.collider.enabled = false;
@@ -1309,7 +1307,7 @@ public class KumaActionManager : MonoBehaviour {
 				setMotion(Actions.Eat, 2f, true);
 
 				eatPassedTime = 0.0f;
-				eatingObj = camp;
+				eatingObj = prizeObj;
 			}
 		}
 	}
@@ -1321,9 +1319,9 @@ public class KumaActionManager : MonoBehaviour {
 			if (eatingObj != null) {
 				// エフェクト等はSpawnPointに依存
 				GameObject spawnPoint = eatSpawnPoint;
-				GameObject sameke = (GameObject)GameObject.Instantiate(spawnPoint.GetComponent<EatPointSpawner>().eatParticle.gameObject);
-				sameke.transform.position = eatingObj.transform.position;
-                sameke.particleEmitter.Emit();
+				GameObject particle = (GameObject)GameObject.Instantiate(spawnPoint.GetComponent<EatPointSpawner>().eatParticle.gameObject);
+				particle.transform.position = eatingObj.transform.position;
+                particle.particleEmitter.Emit();
                 GameObject.Instantiate(spawnPoint.GetComponent<EatPointSpawner>().sound);
 				deleteEatingObject();
 			}
@@ -1413,8 +1411,8 @@ public class KumaActionManager : MonoBehaviour {
 		setState(State.PreEat);
 		
 		Vector3 velocity = calculateVelocity	( kumaObj.transform.position, eatPosition);
-		Vector3 velocity2 = new Vector3(0, -velocity.y * 2, 0);
-		setCurve(kumaObj.transform.position, eatPosition, velocity, velocity2);
+		Vector3 endVelocity = new Vector3(0, -velocity.y * 2, 0);
+		setCurve(kumaObj.transform.position, eatPosition, velocity, endVelocity);
 	}
 	
 	private void updatePositionAtEat() {
@@ -1518,7 +1516,7 @@ public class KumaActionManager : MonoBehaviour {
                 setMotion(Actions.Rest, 1.5f);
             }
 
-			if (doTripAtRun && !doTripTriggered && Mathf.RoundToInt(passedTimeUpdated * 1000.0f) > (int)(moveTime / 2)) {
+			if (doTripAtRun && !doTripTriggered && Mathf.RoundToInt(passedTimeUpdated * 1000.0f) > moveTime / 2) {
 				doTripAtRun = false;
 				doTripTriggered = true;
 				InterruptAction(Actions.TripGetup, 1300, false);
@@ -1633,8 +1631,7 @@ public class KumaActionManager : MonoBehaviour {
                 startDance(InterruptMode.Dance);
                 break;
 			case 3: // コイン
-				bool ok = StartThrowMode();
-				if (!ok) {
+				if (!StartThrowMode()) {
 					selectNextMotion();
 				}
 				break;
@@ -1664,8 +1661,8 @@ public class KumaActionManager : MonoBehaviour {
 
         if (nextAct.InterpolateType == 2) {
             Vector3 velocity = calculateVelocity(kumaObj.transform.position, positions[nextAct.Point]);
-            Vector3 velocity2 = new Vector3(0, -velocity.y * 2, 0);
-            setCurve(kumaObj.transform.position, positions[nextAct.Point], velocity, velocity2);
+            Vector3 endVelocity = new Vector3(0, -velocity.y * 2, 0);
+            setCurve(kumaObj.transform.position, positions[nextAct.Point], velocity, endVelocity);
 
             isJumping = true;
         }
@@ -1857,9 +1854,9 @@ public class KumaActionManager : MonoBehaviour {
 				continue;
 			}
 
-			float tmp = (this.kumaObj.transform.position - t.gameObject.transform.position).sqrMagnitude;
-			if (minDistance > tmp) {
-				minDistance = tmp;
+			float distance = (this.kumaObj.transform.position - t.gameObject.transform.position).sqrMagnitude;
+			if (minDistance > distance) {
+				minDistance = distance;
 				findCoin = t;
 			}
 		}
@@ -1890,8 +1887,7 @@ public class KumaActionManager : MonoBehaviour {
 		}
 
 		Vector3 dest = throwToOK ? throwPointOK.transform.position : throwPointNG.transform.position;
-		Vector3 velocity = calculateVelocity(targetCoin.transform.position, dest);
-		coinVelocity = velocity;
+		coinVelocity = calculateVelocity(targetCoin.transform.position, dest);
 		coinVelocity.y += 20.0f;
 
 		interMode = InterruptMode.Throw;
