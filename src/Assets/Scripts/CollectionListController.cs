@@ -18,7 +18,7 @@ public class CollectionListController : MonoBehaviour
 				UIListItemContainer container	= listItem.GetComponentInChildren(typeof(UIListItemContainer))as UIListItemContainer;
 				
 				if(container){
-					UIButton[] buttons = container.GetComponentsInChildren<UIButton>()as UIButton[];
+					UIButton[] buttons = container.GetComponentsInChildren<UIButton>();
 					Debug.Log(i +"buttons" +buttons);
 					
 					if(buttons != null){

@@ -1044,25 +1044,25 @@ public partial class GUIManager : MonoBehaviour
                 int sweetsNum = SweetsState.getSweetsNum(count);
 				if(sweetsNum == 0){
 					AutoSpriteControlBase asc;
-					UIButton thumb = ((Component)item.thumb[j]).GetComponent<UIButton>();
+					UIButton thumb = item.thumb[j].GetComponent<UIButton>();
 
 					asc = thumb;
 					asc.SetColor(new Color(0.0f, 0.0f, 0.0f, 0.6f));
 
-					SpriteText countLabel = ((Component)item.count[j]).GetComponent<SpriteText>();
+					SpriteText countLabel = item.count[j].GetComponent<SpriteText>();
 					countLabel.Text = "";
-					SpriteText prizeLabel = ((Component)item.label[j]).GetComponent<SpriteText>();
+					SpriteText prizeLabel = item.label[j].GetComponent<SpriteText>();
 					prizeLabel.Text = "???";
 				}else{
 					AutoSpriteControlBase asc;
-					UIButton thumb = ((Component)item.thumb[j]).GetComponent<UIButton>();
+					UIButton thumb = item.thumb[j].GetComponent<UIButton>();
 					asc = thumb;
 					asc.SetColor(Color.white);
 
-					SpriteText countLabel = ((Component)item.count[j]).GetComponent<SpriteText>();
+					SpriteText countLabel = item.count[j].GetComponent<SpriteText>();
 					countLabel.Text = "x" + sweetsNum;
 
-					SpriteText prizeLabel = ((Component)item.label[j]).GetComponent<SpriteText>();
+					SpriteText prizeLabel = item.label[j].GetComponent<SpriteText>();
 					if(Property.language != Property.targetLanguage){
 						prizeLabel.Text = ParamEditor.PrizeList[count].PrizeNameEnglish;
 						prizeLabel.SetCharacterSize(0.55f);

@@ -172,7 +172,7 @@ public class GUIHelp : TweenMover
 		for( int i = 0; i < HelpMax -1; ++i ){
 			Transform GUIHelp = this.transform;
 			Transform page    = null;
-			page = GUIHelp.FindChild("Page"+(int)(i+1));
+			page = GUIHelp.FindChild("Page"+(i+1));
 			
 			page.gameObject.SetActiveRecursively(false);
 		}

@@ -424,7 +424,7 @@ public class StageListView
 		{
 			//Gauge
 			int gagenum = (int)((StageOpenCount/StageSum)*100.0f);
-			GaugeText.text = (int)(((float)Data.GetStageUnlockRate())*100.0f)+"%";
+			GaugeText.text = (int)(Data.GetStageUnlockRate()*100.0f)+"%";
 
 			float num;
 			num = gagenum;
