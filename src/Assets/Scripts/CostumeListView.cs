@@ -73,15 +73,15 @@ public class CostumeListView : ListViewBase<CostumeListObj> {
 					listPos.z = -2f;
 					
 					// horizontal 0
-					if(p_ScrollDir == 0)
+					if(p_ScrollDir == (int)SCROLL_DIR.HORIZON)
 					{
 					}
 					// vertical   1
-					if(p_ScrollDir == 1)
+					if(p_ScrollDir == (int)SCROLL_DIR.VERTICAL)
 					{
 					}
 					// scroll 2
-					if(p_ScrollDir == 2)
+					if(p_ScrollDir == (int)SCROLL_DIR.ALL)
 					{
 					}
 					

@@ -72,15 +72,15 @@ public class DanceListView : ListViewBase<DanceListObj>
 					listPos.z = -2f;
 					
 					// horizontal
-					if(p_ScrollDir == 0)
+					if(p_ScrollDir == (int)SCROLL_DIR.HORIZON)
 					{
 					}
 					// vertical
-					if(p_ScrollDir == 1)
+					if(p_ScrollDir == (int)SCROLL_DIR.VERTICAL)
 					{
 					}
 					// scroll
-					if(p_ScrollDir == 2)
+					if(p_ScrollDir == (int)SCROLL_DIR.ALL)
 					{
 					}
 					
