@@ -2662,20 +2662,20 @@ public partial class GUIManager : MonoBehaviour
 				FoodGaugeText.text = (int) (Data.GetFoodUnlockRate() * 100f) + "%";
 				StageeGaugeText.text = (int) (Data.GetStageUnlockRate() * 100f) + "%";
 
-				Transform  collectionLast = CollectionButton.transform;
-				Transform  button = null;
-				button = collectionLast.FindChild("CollectionLast");
+				Transform  collectionButton = CollectionButton.transform;
+				Transform  collectionLast = null;
+				collectionLast = collectionButton.FindChild("CollectionLast");
 				
-				if (button == null) {
+				if (collectionLast == null) {
 					return;
 				}
 				
 				if (!isOpenJudgeCollection) {
-					button.animation.Play("CollectionOpen");
+					collectionLast.animation.Play("CollectionOpen");
 					isOpenJudgeCollection = true;
 				}
 				else if(isOpenJudgeCollection) {
-					button.animation.Play("CollectionClose");  
+					collectionLast.animation.Play("CollectionClose");  
 					isOpenJudgeCollection = false;
 				}
 				
@@ -2694,15 +2694,15 @@ public partial class GUIManager : MonoBehaviour
 					TutCostumeMAX.active = false;
 				}
 
-				Transform  collectionLast = CollectionButton.transform;
-				Transform  button = null;
-				button = collectionLast.FindChild("CollectionLast");
+				Transform  collectionButton = CollectionButton.transform;
+				Transform  collectionLast = null;
+				collectionLast = collectionButton.FindChild("CollectionLast");
 				
-				if (button == null) {
+				if (collectionLast == null) {
 					return;
 				}
 				if (isOpenJudgeCollection) {
-					button.animation.Play("CollectionClose");
+					collectionLast.animation.Play("CollectionClose");
 				}
 				isOpenJudgeCollection = false;
 				
@@ -2728,14 +2728,14 @@ public partial class GUIManager : MonoBehaviour
 					TutNewDance.active = false;
 				}
 
-				Transform  collectionLast = CollectionButton.transform;
-				Transform  button = null;
-				button = collectionLast.FindChild("CollectionLast");
+				Transform  collectionButton = CollectionButton.transform;
+				Transform  collectionLast = null;
+				collectionLast = collectionButton.FindChild("CollectionLast");
 				
-				if (button == null) {
+				if (collectionLast == null) {
 					return;
 				}
-				button.animation.Play("CollectionClose");
+				collectionLast.animation.Play("CollectionClose");
 				isOpenJudgeCollection = false;
 				
 				//< 新規ダンス情報を無くして、必ずオフにする
@@ -2749,14 +2749,14 @@ public partial class GUIManager : MonoBehaviour
 				GameStateManager.getInstance().SetNextState(GameStateManager.STATE.FOOD);
 
 				onClickSound();
-				Transform  collectionLast = CollectionButton.transform;
-				Transform  button = null;
-				button = collectionLast.FindChild("CollectionLast");
+				Transform  collectionButton = CollectionButton.transform;
+				Transform  collectionLast = null;
+				collectionLast = collectionButton.FindChild("CollectionLast");
 				
-				if (button == null) {
+				if (collectionLast == null) {
 					return;
 				}
-				button.animation.Play("CollectionClose");
+				collectionLast.animation.Play("CollectionClose");
 				isOpenJudgeCollection = false;
 				
 				//< 新規フード情報を無くして、必ずオフにする
@@ -2771,14 +2771,14 @@ public partial class GUIManager : MonoBehaviour
 				GameStateManager.getInstance().SetNextState(GameStateManager.STATE.STAGE);
 
 				onClickSound();
-				Transform  collectionLast = CollectionButton.transform;
-				Transform  button = null;
-				button = collectionLast.FindChild("CollectionLast");
+				Transform  collectionButton = CollectionButton.transform;
+				Transform  collectionLast = null;
+				collectionLast = collectionButton.FindChild("CollectionLast");
 				
-				if (button == null) {
+				if (collectionLast == null) {
 					return;
 				}
-				button.animation.Play("CollectionClose");
+				collectionLast.animation.Play("CollectionClose");
 				isOpenJudgeCollection = false;
 				
 				//< 新規ステージ情報を無くして、必ずオフにする
