@@ -615,8 +615,7 @@ public partial class GUIManager : MonoBehaviour
 		HungryMetor.width = HungryMetorRotationRange - range;
 
 		mPlayerLevel = LvState.getLv();
-		string num = "LV " + mPlayerLevel;
-		TextPlayerLevel.text = num;
+		TextPlayerLevel.text = "LV " + mPlayerLevel;
 		TextCoinNum.text = string.Empty + CoinState.get();
 		
 		mTopPanelCoinCount = CoinState.getAllowCoinNum();
