@@ -9,7 +9,7 @@ using UnityEngine;
 public partial class GUIManager : MonoBehaviour
 {
 	/// <summary>コインバックを表示できる最大数</summary>
-	public const int MessageCoinMax = /**/14/**/;
+	public const int MessageCoinMax = 14;
 
 	private static GUIManager sInstance;
 	
