@@ -18,11 +18,11 @@ public class GUIDebug : MonoBehaviour {
 
 	public void onPressBackButton()
 	{
-	Vector3 scale = gameObject.transform.localPosition;
+	Vector3 pos = gameObject.transform.localPosition;
 
-		scale.x -= 35.0f;
+		pos.x -= 35.0f;
 
-		gameObject.transform.localPosition = scale;
+		gameObject.transform.localPosition = pos;
 	}
 
 	public void onPressButton1()
