@@ -9,7 +9,7 @@ using UnityEngine;
 public partial class GUIManager : MonoBehaviour
 {
 	/// <summary>コインバックを表示できる最大数</summary>
-	public const int MessageCoinMax = /**/14/**/;
+	public const int MessageCoinMax = 14;
 
 	private static GUIManager sInstance;
 	
@@ -615,8 +615,7 @@ public partial class GUIManager : MonoBehaviour
 		HungryMetor.width = HungryMetorRotationRange - range;
 
 		mPlayerLevel = LvState.getLv();
-		string num = "LV " + mPlayerLevel;
-		TextPlayerLevel.text = num;
+		TextPlayerLevel.text = "LV " + mPlayerLevel;
 		TextCoinNum.text = string.Empty + CoinState.get();
 		
 		mTopPanelCoinCount = CoinState.getAllowCoinNum();
@@ -1044,25 +1043,25 @@ public partial class GUIManager : MonoBehaviour
                 int sweetsNum = SweetsState.getSweetsNum(count);
 				if(sweetsNum == 0){
 					AutoSpriteControlBase asc;
-					UIButton thumb = ((Component)item.thumb[j]).GetComponent<UIButton>();
+					UIButton thumb = item.thumb[j].GetComponent<UIButton>();
 
 					asc = thumb;
 					asc.SetColor(new Color(0.0f, 0.0f, 0.0f, 0.6f));
 
-					SpriteText countLabel = ((Component)item.count[j]).GetComponent<SpriteText>();
+					SpriteText countLabel = item.count[j].GetComponent<SpriteText>();
 					countLabel.Text = "";
-					SpriteText prizeLabel = ((Component)item.label[j]).GetComponent<SpriteText>();
+					SpriteText prizeLabel = item.label[j].GetComponent<SpriteText>();
 					prizeLabel.Text = "???";
 				}else{
 					AutoSpriteControlBase asc;
-					UIButton thumb = ((Component)item.thumb[j]).GetComponent<UIButton>();
+					UIButton thumb = item.thumb[j].GetComponent<UIButton>();
 					asc = thumb;
 					asc.SetColor(Color.white);
 
-					SpriteText countLabel = ((Component)item.count[j]).GetComponent<SpriteText>();
+					SpriteText countLabel = item.count[j].GetComponent<SpriteText>();
 					countLabel.Text = "x" + sweetsNum;
 
-					SpriteText prizeLabel = ((Component)item.label[j]).GetComponent<SpriteText>();
+					SpriteText prizeLabel = item.label[j].GetComponent<SpriteText>();
 					if(Property.language != Property.targetLanguage){
 						prizeLabel.Text = ParamEditor.PrizeList[count].PrizeNameEnglish;
 						prizeLabel.SetCharacterSize(0.55f);
@@ -2662,20 +2661,20 @@ public partial class GUIManager : MonoBehaviour
 				FoodGaugeText.text = (int) (Data.GetFoodUnlockRate() * 100f) + "%";
 				StageeGaugeText.text = (int) (Data.GetStageUnlockRate() * 100f) + "%";
 
-				Transform  collectionLast = CollectionButton.transform;
-				Transform  button = null;
-				button = collectionLast.FindChild("CollectionLast");
+				Transform  collectionButton = CollectionButton.transform;
+				Transform  collectionLast = null;
+				collectionLast = collectionButton.FindChild("CollectionLast");
 				
-				if (button == null) {
+				if (collectionLast == null) {
 					return;
 				}
 				
 				if (!isOpenJudgeCollection) {
-					button.animation.Play("CollectionOpen");
+					collectionLast.animation.Play("CollectionOpen");
 					isOpenJudgeCollection = true;
 				}
 				else if(isOpenJudgeCollection) {
-					button.animation.Play("CollectionClose");  
+					collectionLast.animation.Play("CollectionClose");  
 					isOpenJudgeCollection = false;
 				}
 				
@@ -2694,15 +2693,15 @@ public partial class GUIManager : MonoBehaviour
 					TutCostumeMAX.active = false;
 				}
 
-				Transform  collectionLast = CollectionButton.transform;
-				Transform  button = null;
-				button = collectionLast.FindChild("CollectionLast");
+				Transform  collectionButton = CollectionButton.transform;
+				Transform  collectionLast = null;
+				collectionLast = collectionButton.FindChild("CollectionLast");
 				
-				if (button == null) {
+				if (collectionLast == null) {
 					return;
 				}
 				if (isOpenJudgeCollection) {
-					button.animation.Play("CollectionClose");
+					collectionLast.animation.Play("CollectionClose");
 				}
 				isOpenJudgeCollection = false;
 				
@@ -2728,14 +2727,14 @@ public partial class GUIManager : MonoBehaviour
 					TutNewDance.active = false;
 				}
 
-				Transform  collectionLast = CollectionButton.transform;
-				Transform  button = null;
-				button = collectionLast.FindChild("CollectionLast");
+				Transform  collectionButton = CollectionButton.transform;
+				Transform  collectionLast = null;
+				collectionLast = collectionButton.FindChild("CollectionLast");
 				
-				if (button == null) {
+				if (collectionLast == null) {
 					return;
 				}
-				button.animation.Play("CollectionClose");
+				collectionLast.animation.Play("CollectionClose");
 				isOpenJudgeCollection = false;
 				
 				//< 新規ダンス情報を無くして、必ずオフにする
@@ -2749,14 +2748,14 @@ public partial class GUIManager : MonoBehaviour
 				GameStateManager.getInstance().SetNextState(GameStateManager.STATE.FOOD);
 
 				onClickSound();
-				Transform  collectionLast = CollectionButton.transform;
-				Transform  button = null;
-				button = collectionLast.FindChild("CollectionLast");
+				Transform  collectionButton = CollectionButton.transform;
+				Transform  collectionLast = null;
+				collectionLast = collectionButton.FindChild("CollectionLast");
 				
-				if (button == null) {
+				if (collectionLast == null) {
 					return;
 				}
-				button.animation.Play("CollectionClose");
+				collectionLast.animation.Play("CollectionClose");
 				isOpenJudgeCollection = false;
 				
 				//< 新規フード情報を無くして、必ずオフにする
@@ -2771,14 +2770,14 @@ public partial class GUIManager : MonoBehaviour
 				GameStateManager.getInstance().SetNextState(GameStateManager.STATE.STAGE);
 
 				onClickSound();
-				Transform  collectionLast = CollectionButton.transform;
-				Transform  button = null;
-				button = collectionLast.FindChild("CollectionLast");
+				Transform  collectionButton = CollectionButton.transform;
+				Transform  collectionLast = null;
+				collectionLast = collectionButton.FindChild("CollectionLast");
 				
-				if (button == null) {
+				if (collectionLast == null) {
 					return;
 				}
-				button.animation.Play("CollectionClose");
+				collectionLast.animation.Play("CollectionClose");
 				isOpenJudgeCollection = false;
 				
 				//< 新規ステージ情報を無くして、必ずオフにする
