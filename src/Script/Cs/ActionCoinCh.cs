@@ -71,20 +71,20 @@ public class ActionCoinCh : MonoBehaviour {
 			Vector3 pos = go.transform.position;
 			Quaternion rot = go.transform.rotation;
 			SpawnedObjectManager.removeAndDestroyCoin(go.gameObject.GetInstanceID());
-			int[] ppp = new int[] { 500,1500};
-			int[] ppp2 = new int[] { 10,15};
-			Transform[] obj = new Transform[] { coinBigPrefab, coinSlotPrefab};
-			Transform[] obj2 = new Transform[] { coinBigPrefab, coinSilverPrefab};
+			int[] percents = new int[] { 500,1500};
+			int[] bigSilverPercents = new int[] { 10,15};
+			Transform[] prefabs = new Transform[] { coinBigPrefab, coinSlotPrefab};
+			Transform[] bigSilverPrefabs = new Transform[] { coinBigPrefab, coinSilverPrefab};
 			int kumalv = KumaLvState.getKumaLv();
-			ppp[0] -= kumalv * 20;
-			ppp[1] += kumalv * 20;
-			ppp2[1] += kumalv * 1;
-			int idx = Util.dice(ppp);
+			percents[0] -= kumalv * 20;
+			percents[1] += kumalv * 20;
+			bigSilverPercents[1] += kumalv * 1;
+			int idx = Util.dice(percents);
 			Transform clone;
 			if(idx == 0){
-				clone = obj2[Util.dice(ppp2)];
+				clone = bigSilverPrefabs[Util.dice(bigSilverPercents)];
 			}else{
-				clone = obj[idx];
+				clone = prefabs[idx];
 			}
 			coin = Instantiate(clone, pos, rot) as Transform;
 			SpawnedObjectManager.addCoinList(coin.gameObject);
