@@ -14,8 +14,8 @@ public class Sound : MonoBehaviour
 			return;
 		}
 
-		int muteBgm	= PlayerPrefs.GetInt(Property.SaveVersion() + "SOUND_SE_MUTE", 0);
-		if ( muteBgm == 0 && Property.soundResume == 0)
+		int muteSe	= PlayerPrefs.GetInt(Property.SaveVersion() + "SOUND_SE_MUTE", 0);
+		if ( muteSe == 0 && Property.soundResume == 0)
 		{
 			if(m_Loop == true)
 			{
@@ -37,9 +37,9 @@ public class Sound : MonoBehaviour
 
 	void Update()
 	{
-		int muteBgm	= PlayerPrefs.GetInt(Property.SaveVersion() + "SOUND_SE_MUTE", 0);
+		int muteSe	= PlayerPrefs.GetInt(Property.SaveVersion() + "SOUND_SE_MUTE", 0);
 
-		if(muteBgm == 1 || Property.soundResume == 1)
+		if(muteSe == 1 || Property.soundResume == 1)
 		{
 			Destroy(gameObject);
 		}

@@ -5,8 +5,8 @@ public class UISound : MonoBehaviour
 {
 	void Start()
 	{
-			int muteBgm		= PlayerPrefs.GetInt(Property.SaveVersion() + "SOUND_SE_MUTE", 0);
-			if ( muteBgm == 0 )
+			int muteSe		= PlayerPrefs.GetInt(Property.SaveVersion() + "SOUND_SE_MUTE", 0);
+			if ( muteSe == 0 )
 			{
 				audio.Play();
 			}
@@ -18,9 +18,9 @@ public class UISound : MonoBehaviour
 	
 	void Update()
 	{
-			int muteBgm		= PlayerPrefs.GetInt(Property.SaveVersion() + "SOUND_SE_MUTE", 0);
+			int muteSe		= PlayerPrefs.GetInt(Property.SaveVersion() + "SOUND_SE_MUTE", 0);
 			
-			if(muteBgm == 1)
+			if(muteSe == 1)
 			{
 				Destroy(gameObject);
 			}
