@@ -13,12 +13,12 @@ public class ActionAddPiece : MonoBehaviour {
 	void Update () {
 		sweetSpawnPoint = SweetsState.SweetSpawnPoint;
 
-		GameObject gameObject = CreatePiece();
-		if (gameObject != null && effObj != null) {
-			Transform effObj2 = (Transform)Instantiate( effObj );
-			effObj2.parent = gameObject.transform;
-			effObj2.localPosition = Vector3.zero;
-			effObj2.localScale = Vector3.one;
+		GameObject piece = CreatePiece();
+		if (piece != null && effObj != null) {
+			Transform eff = (Transform)Instantiate( effObj );
+			eff.parent = piece.transform;
+			eff.localPosition = Vector3.zero;
+			eff.localScale = Vector3.one;
 		}
 		Destroy( this.gameObject );
 	}

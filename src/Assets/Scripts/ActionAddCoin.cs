@@ -41,10 +41,10 @@ public class ActionAddCoin : MonoBehaviour {
 			}
 
 			if ( effObj != null ) {
-				Transform effObj2 = (Transform)Instantiate( effObj );
-				effObj2.parent = mytransform;
-				effObj2.localPosition = Vector3.zero;
-				effObj2.localScale = Vector3.one;
+				Transform eff = (Transform)Instantiate( effObj );
+				eff.parent = mytransform;
+				eff.localPosition = Vector3.zero;
+				eff.localScale = Vector3.one;
 			}
 			SpawnedObjectManager.addCoinList( mytransform.gameObject );
 			++addedCount;

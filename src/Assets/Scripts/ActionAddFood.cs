@@ -12,13 +12,13 @@ public class ActionAddFood : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		GameObject gameObject = SweetsState.CreateSweets();
+		GameObject sweets = SweetsState.CreateSweets();
 
-		if (gameObject != null && effObj != null) {
-			Transform effObj2 = (Transform)Instantiate( effObj );
-			effObj2.parent = gameObject.transform;
-			effObj2.localPosition = Vector3.zero;
-			effObj2.localScale = Vector3.one;
+		if (sweets != null && effObj != null) {
+			Transform eff = (Transform)Instantiate( effObj );
+			eff.parent = sweets.transform;
+			eff.localPosition = Vector3.zero;
+			eff.localScale = Vector3.one;
 		}
 
 		Destroy( this.gameObject );
