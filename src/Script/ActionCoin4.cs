@@ -41,8 +41,8 @@ public class ActionCoin4 : MonoBehaviour {
 			}
 
 			dicePer[6] = CoinState.getFeverCoinPercent();
-			Transform mytransform = (Transform)Instantiate( prefab[Util.dice(dicePer)], CoinPoint.getCoinPoint(i).transform.position + addPos, transform.rotation );
-			SpawnedObjectManager.addCoinList( mytransform.gameObject );
+			Transform coin = (Transform)Instantiate( prefab[Util.dice(dicePer)], CoinPoint.getCoinPoint(i).transform.position + addPos, transform.rotation );
+			SpawnedObjectManager.addCoinList( coin.gameObject );
 			++coinCount;
 			if ( coinCount < 4 ) {
 				break;

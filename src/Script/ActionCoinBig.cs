@@ -10,8 +10,8 @@ public class ActionCoinBig : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if ( BigCoinState.isThrow() == true ) {
-			Transform mytransform = (Transform)Instantiate( coinBigPrefab, CoinPoint.getCoinPointBig().transform.position, coinBigPrefab.transform.rotation );
-			SpawnedObjectManager.addCoinList( mytransform.gameObject );
+			Transform coin = (Transform)Instantiate( coinBigPrefab, CoinPoint.getCoinPointBig().transform.position, coinBigPrefab.transform.rotation );
+			SpawnedObjectManager.addCoinList( coin.gameObject );
 			BigCoinState.setThrowNG();
 			Destroy( this.gameObject );
 		}

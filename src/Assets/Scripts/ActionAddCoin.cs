@@ -32,21 +32,21 @@ public class ActionAddCoin : MonoBehaviour {
 				position = CoinPoint.getCoinPointBig().transform.position;
 			}
 			
-			Transform mytransform = null ;
+			Transform coin = null ;
 
 			if ( coinPrefabs.Length == 0 ) {
-				mytransform = (Transform)Instantiate( coinPrefab, position, transform.rotation );
+				coin = (Transform)Instantiate( coinPrefab, position, transform.rotation );
 			}else{
-				mytransform = (Transform)Instantiate( coinPrefabs[Util.dice(dicePer)], position, transform.rotation );
+				coin = (Transform)Instantiate( coinPrefabs[Util.dice(dicePer)], position, transform.rotation );
 			}
 
 			if ( effObj != null ) {
 				Transform eff = (Transform)Instantiate( effObj );
-				eff.parent = mytransform;
+				eff.parent = coin;
 				eff.localPosition = Vector3.zero;
 				eff.localScale = Vector3.one;
 			}
-			SpawnedObjectManager.addCoinList( mytransform.gameObject );
+			SpawnedObjectManager.addCoinList( coin.gameObject );
 			++addedCount;
 			if ( addedCount < addCoinCount ) {
 				break;
