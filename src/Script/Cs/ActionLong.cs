@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class ActionLong : MonoBehaviour {
-	private GameObject obj;
+	private GameObject coin;
 	private float deltaTime;
 	private Vector3 scale;
 	private int toScale;
@@ -11,14 +11,14 @@ public class ActionLong : MonoBehaviour {
 	void Start () {
 		GameObject[] gos = GameObject.FindGameObjectsWithTag("coin");
 		if(gos.Length > 0){
-			obj = gos[UnityEngine.Random.Range(0, gos.Length)];
-			obj.gameObject.tag = "coinLong";
-			scale = obj.transform.localScale;
+			coin = gos[UnityEngine.Random.Range(0, gos.Length)];
+			coin.gameObject.tag = "coinLong";
+			scale = coin.transform.localScale;
 			deltaTime = 0;
 			toScale = UnityEngine.Random.Range(3, 15);
 
 			Instantiate(sound);
-			Instantiate(particle, obj.transform.position, obj.transform.rotation);
+			Instantiate(particle, coin.transform.position, coin.transform.rotation);
 		}else{
 			Destroy(this.gameObject);
 		}
@@ -26,18 +26,18 @@ public class ActionLong : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(obj==null){
+		if(coin==null){
 			Destroy(this.gameObject);
 			return;
 		}
-		if(obj.gameObject.tag == "fall") {
+		if(coin.gameObject.tag == "fall") {
 			return;
 		}
 		deltaTime += Time.deltaTime;
 		float bairitu = toScale * (deltaTime*1000)/1500f + 1f;
-		obj.transform.localScale = new Vector3(scale.x, bairitu * scale.y, scale.z);
+		coin.transform.localScale = new Vector3(scale.x, bairitu * scale.y, scale.z);
 		if(bairitu>toScale) {
-			obj.transform.localScale = new Vector3(scale.x, toScale * scale.y, scale.z);
+			coin.transform.localScale = new Vector3(scale.x, toScale * scale.y, scale.z);
 			Destroy(this.gameObject);
 		}
 	}
