@@ -64,11 +64,11 @@ public class Auto : MonoBehaviour {
 					deltaTime %= 4.0f;
 				}
 			}
-			for(int kktx = 0; kktx < 4; kktx++) {
+			for(int i = 0; i < 4; i++) {
 			if(CoinState.subAllowCoin()){
 					thCount++;
 				
-				Transform coin = (Transform)Instantiate(coinPrefabSound, GameObject.Find("CoinPoint"+kktx).transform.position, transform.rotation);
+				Transform coin = (Transform)Instantiate(coinPrefabSound, GameObject.Find("CoinPoint"+i).transform.position, transform.rotation);
 				CoinState.sub();
 				SpawnedObjectManager.addCoinList(coin.gameObject);
 				int sFreq = ParameterEditor.getSweetsSpawningFrequency();

@@ -135,11 +135,11 @@ public class RemoverOK : MonoBehaviour
 			if (tag == "childCollider") {
 				tag = other.transform.parent.tag;
 				
-				float heightOnulletOne = other.transform.parent.transform.localScale.y;
+				float coinHeight = other.transform.parent.transform.localScale.y;
 				switch (tag) {
 				case "coin":
 				case "coinLong":                       //縦長のもの（下位互換用）.
-					addCoinNum += (int)heightOnulletOne;
+					addCoinNum += (int)coinHeight;
 					break;
 				case "coinSilver":                     //クマロケットのもの.
 					Instantiate (ExplosionSound, this.transform.position, Quaternion.identity);

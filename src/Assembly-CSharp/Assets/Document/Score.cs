@@ -34,9 +34,9 @@ public class Score : MonoBehaviour
 	
 	void Start(){ }
 
-	void fixFontSize(int countCount) {
+	void fixFontSize(int coinCount) {
 		if (isFontSizeSmall != true) {
-			if(countCount > 9999) {
+			if(coinCount > 9999) {
 				isFontSizeSmall = true;
 				guiText.font = smallFont;
 				guiText.material = smallFontMaterial;
@@ -45,7 +45,7 @@ public class Score : MonoBehaviour
 				fontStartY = -5;
 			}
 		} else {
-			if(countCount <= 9999) {
+			if(coinCount <= 9999) {
 				isFontSizeSmall = false;
 				guiText.font = normalFont;
 				guiText.material = normalFontMaterial;
