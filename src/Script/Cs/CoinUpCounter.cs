@@ -15,10 +15,10 @@ public class CoinUpCounter : MonoBehaviour {
 		if( Camera.main.animation.IsPlaying("Camera") ){
 			guiText.text = string.Empty;
 		}else{
-			string S	= CoinState.getCoinUpSec ();
-			int D		= 33 + 30 - S.Length * 6 -offset;
-			guiText.pixelOffset = new Vector2( D, Screen.height - 81 - offset);
-			guiText.text = S;
+			string secString	= CoinState.getCoinUpSec ();
+			int x		= 33 + 30 - secString.Length * 6 -offset;
+			guiText.pixelOffset = new Vector2( x, Screen.height - 81 - offset);
+			guiText.text = secString;
 		}
 	}
 }

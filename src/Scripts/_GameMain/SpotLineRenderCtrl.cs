@@ -90,11 +90,11 @@ public class SpotLineRenderCtrl : MonoBehaviour
     public void SetColor( Color col )
     {
         m_Color = col;
-        Color tPosSrc = col;
-        Color tPosDst = col;
-        tPosSrc.a = 0.0f;
-        tPosDst.a = m_Alpha;
-        m_LineRenderer.SetColors( tPosSrc, tPosDst );
+        Color tColorSrc = col;
+        Color tColorDst = col;
+        tColorSrc.a = 0.0f;
+        tColorDst.a = m_Alpha;
+        m_LineRenderer.SetColors( tColorSrc, tColorDst );
     }
     /// <summary>
     /// α値設定
@@ -103,10 +103,10 @@ public class SpotLineRenderCtrl : MonoBehaviour
     public void SetAlpha( float alpha )
     {
         m_Alpha = alpha;
-        Color tPosSrc = m_Color;
-        Color tPosDst = m_Color;
-        tPosSrc.a = 0.0f;
-        tPosDst.a = m_Alpha;
-        m_LineRenderer.SetColors( tPosSrc, tPosDst );
+        Color tColorSrc = m_Color;
+        Color tColorDst = m_Color;
+        tColorSrc.a = 0.0f;
+        tColorDst.a = m_Alpha;
+        m_LineRenderer.SetColors( tColorSrc, tColorDst );
     }
 }
