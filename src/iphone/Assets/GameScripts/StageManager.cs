@@ -154,15 +154,15 @@ public class StageManager : MonoBehaviour {
 		m_NextId = -1;
 
 
-		string m_name = "m"+string.Format("{0:D3}",stp.modelId);
-		string path = "Stage/"+m_name;
+		string modelName = "m"+string.Format("{0:D3}",stp.modelId);
+		string path = "Stage/"+modelName;
 		
 		GameObject obj = null;
 
 		if(!Property.release) {
-			Debug.Log("ExecChangeStage : "+path+"/"+m_name+"base");
+			Debug.Log("ExecChangeStage : "+path+"/"+modelName+"base");
 		}
-		obj = (GameObject)Object.Instantiate(Resources.Load(path+"/"+m_name+"base"));
+		obj = (GameObject)Object.Instantiate(Resources.Load(path+"/"+modelName+"base"));
 		if( obj != null ) {
 			obj.transform.parent = BackGround;
 			obj.transform.localPosition = Vector3.zero;
@@ -176,7 +176,7 @@ public class StageManager : MonoBehaviour {
 			}
 		}
 
-		obj = (GameObject)Object.Instantiate(Resources.Load(path+"/"+m_name+"pusher"));
+		obj = (GameObject)Object.Instantiate(Resources.Load(path+"/"+modelName+"pusher"));
 		if( obj != null ) {
 			obj.transform.parent = Pusher;
 			obj.transform.localPosition = new Vector3(0f,0.022f,-0.045f);
@@ -190,7 +190,7 @@ public class StageManager : MonoBehaviour {
 			}
 		}
 
-		obj = (GameObject)Object.Instantiate(Resources.Load(path+"/"+m_name+"lwall"));
+		obj = (GameObject)Object.Instantiate(Resources.Load(path+"/"+modelName+"lwall"));
 		if( obj != null ) {
 			obj.transform.parent = WallLeft;
 			obj.transform.localPosition = Vector3.zero;
@@ -204,7 +204,7 @@ public class StageManager : MonoBehaviour {
 			}
 		}
 
-		obj = (GameObject)Object.Instantiate(Resources.Load(path+"/"+m_name+"rwall"));
+		obj = (GameObject)Object.Instantiate(Resources.Load(path+"/"+modelName+"rwall"));
 		if( obj != null ) {
 			obj.transform.parent = WallRight;
 			obj.transform.localPosition = Vector3.zero;
