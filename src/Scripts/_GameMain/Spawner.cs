@@ -168,7 +168,7 @@ public class Spawner : MonoBehaviour
                 TutTouch.SetActiveRecursively(false);
             }
             
-            Vector3 pozz = rayHit.point;
+            Vector3 hitPoint = rayHit.point;
 
             if (rayHit.transform.transform.gameObject.name == "SpawnerPointBase")
             {
@@ -178,15 +178,15 @@ public class Spawner : MonoBehaviour
             else if (rayHit.transform.transform.gameObject.name == "SpawnerPointLeft")
             {
                 rayCon = true;
-                pozz.x = -4f;
-                rayHit.point = pozz;
+                hitPoint.x = -4f;
+                rayHit.point = hitPoint;
                 offset += BaseRayOffSet;
             }
             else if (rayHit.transform.transform.gameObject.name == "SpawnerPointRight")
             {
                 rayCon = true;
-                pozz.x = 4f;
-                rayHit.point = pozz;
+                hitPoint.x = 4f;
+                rayHit.point = hitPoint;
                 offset += BaseRayOffSet;
             }
             else if (rayHit.transform.transform.gameObject.name == "SpawnerPointTop")
@@ -198,15 +198,15 @@ public class Spawner : MonoBehaviour
             else if (rayHit.transform.transform.gameObject.name == "SpawnerPointTopLeft")
             {
                 rayCon = true;
-                pozz.x = -4f;
-                rayHit.point = pozz;
+                hitPoint.x = -4f;
+                rayHit.point = hitPoint;
                 offset += TopRayOffSet;
             }
             else if (rayHit.transform.transform.gameObject.name == "SpawnerPointTopRight")
             {
                 rayCon = true;
-                pozz.x = 4f;
-                rayHit.point = pozz;
+                hitPoint.x = 4f;
+                rayHit.point = hitPoint;
                 offset += TopRayOffSet;
             }
         }
@@ -222,8 +222,7 @@ public class Spawner : MonoBehaviour
 
             if (CoinState.subAllowCoin())
             {
-                Vector3 pos2 = rayHit.point + offset;
-                Transform newObj = (Transform)Instantiate(coinPrefabSound, pos2, Quaternion.Euler(new Vector3(0, -90, 0)));
+                Transform newObj = (Transform)Instantiate(coinPrefabSound, rayHit.point + offset, Quaternion.Euler(new Vector3(0, -90, 0)));
                 SpawnedObjectManager.addCoinList(newObj.gameObject);
                 CoinState.sub();
 
