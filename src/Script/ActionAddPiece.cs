@@ -83,7 +83,7 @@ public class ActionAddPiece : MonoBehaviour {
 		clone.name = clone.name.Replace( "(Clone)", stage + pieceNo );
 
 		// 物理演算用　レイヤー12を指定
-		clone.layer = 12;
+		clone.layer = (int)Common.Layer.PUSHOBJECT;
 
 		SpawnedObjectManager.addPieceList( clone );
 

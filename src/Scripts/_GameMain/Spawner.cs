@@ -157,7 +157,7 @@ public class Spawner : MonoBehaviour
         Ray ray = Camera.main.ScreenPointToRay( pos );
         RaycastHit rayHit = new RaycastHit();
         Vector3 offset = new Vector3(0, 0, 0);
-        int layerMask = 1 << 8;
+        int layerMask = Common.LayerMask(Common.Layer.SPAWNER);
 
 	    if(Physics.Raycast( ray, out rayHit, 100, layerMask) &&
 	        rayHit.transform.transform.gameObject.tag == "spawnerPoint")
