@@ -81,7 +81,7 @@ public class SlotManager : MonoBehaviour
             else
             {
                 // クマだけはリーチしない
-                tKind = (SLOT_KIND)UnityEngine.Random.Range( (int)SLOT_KIND.CHERRY, 10 );
+                tKind = (SLOT_KIND)UnityEngine.Random.Range( (int)SLOT_KIND.CHERRY, (int)SLOT_KIND.FEVER );
             }
             
 
@@ -260,7 +260,7 @@ public class SlotManager : MonoBehaviour
                         else
                         {
                             // はずれ
-                            if( (int)tKind == 0 ||
+                            if( tKind == SLOT_KIND.MISS_0 ||
                                 tKind == SLOT_KIND.MISS_1 )
                             {
                                 int tKind1 = 0;
@@ -527,7 +527,7 @@ public class SlotManager : MonoBehaviour
 
                 // エフェクト＆サウンド
                 if( m_Next != SLOT_KIND.NONE &&
-                    (int)m_Next != 0 &&
+                    m_Next != SLOT_KIND.MISS_0 &&
                     m_Next != SLOT_KIND.MISS_1 &&
                     m_Next != SLOT_KIND.MISS_2 &&
                     m_Next != SLOT_KIND.MISS_3 )
