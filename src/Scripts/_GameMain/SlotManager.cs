@@ -163,7 +163,7 @@ public class SlotManager : MonoBehaviour
                 m_Next = tKind;
 
                 int[] tSpin = new int[param.lines.Length];
-                float[] tSpeen = new float[param.lines.Length];
+                float[] tSpinTime = new float[param.lines.Length];
 
                 m_isFever = false;
                 int tRand = -1;
@@ -185,7 +185,7 @@ public class SlotManager : MonoBehaviour
                 {
                     // デフォルト
                     tSpin[i] = 0;
-                    tSpeen[i] = i + 3;
+                    tSpinTime[i] = i + 3;
 
                     for( int j = 0; j < param.lines[i].kinds.Length; j++ )
                     {
@@ -198,7 +198,7 @@ public class SlotManager : MonoBehaviour
                                     // あたり
                                     if( i == 2 )
                                     {
-                                        tSpeen[i] += GetRandRotCount(i, true);
+                                        tSpinTime[i] += GetRandRotCount(i, true);
                                     }
                                         
                                     tSpin[i] = j;
@@ -214,7 +214,7 @@ public class SlotManager : MonoBehaviour
                                     //もし３台目ならハズレを出す
                                     if (i > 1)
                                     {
-                                        tSpeen[i] += GetRandRotCount(i,false);
+                                        tSpinTime[i] += GetRandRotCount(i,false);
                                         tSpin[i] = UnityEngine.Random.Range( (int)SLOT_KIND.CHERRY, (int)SLOT_KIND.NUM7 );
                                         break;
                                     }
@@ -303,13 +303,13 @@ public class SlotManager : MonoBehaviour
 	                                    {
                                             tNumber = UnityEngine.Random.Range( (int)SLOT_KIND.CHERRY, (int)SLOT_KIND.NUM7 );
 	                                    } while( tSpin[0] == tNumber );
-                                        tSpeen[i] += 2;
+                                        tSpinTime[i] += 2;
                                     }
                                     else
                                     {
                                         // リーチを発生させる
                                         tNumber = tSpin[0];
-                                        tSpeen[i]--;
+                                        tSpinTime[i]--;
                                     }
                                 }
 
@@ -324,7 +324,7 @@ public class SlotManager : MonoBehaviour
                                 // あたり
                                 if( i == 2 )
                                 {
-                                    tSpeen[i] += GetRandRotCount(i, tKind == SLOT_KIND.FEVER);
+                                    tSpinTime[i] += GetRandRotCount(i, tKind == SLOT_KIND.FEVER);
                                 }
                                 break;
                             }
@@ -335,7 +335,7 @@ public class SlotManager : MonoBehaviour
                 // スロットセット
                 for ( int i = 0; i < param.lines.Length; i++ )
                 {
-                    Slot[i].SetStart( tSpin[i], tSpeen[i] );
+                    Slot[i].SetStart( tSpin[i], tSpinTime[i] );
                 }
 
                 isSlot = true;
