@@ -33,7 +33,7 @@ public class CheckPointInfo1 : MonoBehaviour
 		else
 		{
 			int num = Util.dice(prob);
-			rtnMotion = table[(int)num];
+			rtnMotion = table[num];
 		}
 		
 		return rtnMotion;
