@@ -87,8 +87,7 @@ public static class Util
 		const float	frameDelta = (1.0f / 60.0f);
 
 		//デフォルトとの誤差の差分（フレームに変換）
-		float	frameRate = delta / frameDelta;
-		return frameRate;
+		return delta / frameDelta;
 	}
 
 	//ログ書き込み

@@ -407,9 +407,7 @@ public class cMainGameState
 		{
 			this.m_EndingCameraTime = 2f;
 		}
-		Vector3 vector = Vector3.Lerp(this.m_GameCamera.transform.localRotation.eulerAngles, this.m_EndingCameraRotation, this.m_EndingCameraTime / 2f);
-		Quaternion localRotation = Quaternion.Euler(vector);
-		this.m_MainCamera.transform.localRotation = localRotation;
+		this.m_MainCamera.transform.localRotation = Quaternion.Euler(Vector3.Lerp(this.m_GameCamera.transform.localRotation.eulerAngles, this.m_EndingCameraRotation, this.m_EndingCameraTime / 2f));
 		this.m_MainCamera.transform.localPosition = Vector3.Lerp(this.m_GameCamera.transform.localPosition, this.m_EndingCameraPosition, this.m_EndingCameraTime / 2f);
 		if (this.m_EndingCameraTime >= 2f)
 		{
@@ -432,9 +430,7 @@ public class cMainGameState
 		{
 			this.m_EndingCameraTime = 0f;
 		}
-		Vector3 vector = Vector3.Lerp(this.m_GameCamera.transform.localRotation.eulerAngles, this.m_EndingCameraRotation, this.m_EndingCameraTime / 2f);
-		Quaternion localRotation = Quaternion.Euler(vector);
-		this.m_MainCamera.transform.localRotation = localRotation;
+		this.m_MainCamera.transform.localRotation = Quaternion.Euler(Vector3.Lerp(this.m_GameCamera.transform.localRotation.eulerAngles, this.m_EndingCameraRotation, this.m_EndingCameraTime / 2f));
 		this.m_MainCamera.transform.localPosition = Vector3.Lerp(this.m_GameCamera.transform.localPosition, this.m_EndingCameraPosition, this.m_EndingCameraTime / 2f);
 		if (this.m_EndingCameraTime <= 0f)
 		{
@@ -710,9 +706,7 @@ public class cMainGameState
 		{
 			this.m_PreViewCameraTime = 1f;
 		}
-		Vector3 vector = Vector3.Lerp(this.m_GameCamera.transform.localRotation.eulerAngles, this.m_PreViewCamera.transform.rotation.eulerAngles, this.m_PreViewCameraTime);
-		Quaternion localRotation = Quaternion.Euler(vector);
-		this.m_MainCamera.transform.localRotation = localRotation;
+		this.m_MainCamera.transform.localRotation = Quaternion.Euler(Vector3.Lerp(this.m_GameCamera.transform.localRotation.eulerAngles, this.m_PreViewCamera.transform.rotation.eulerAngles, this.m_PreViewCameraTime));
 		this.m_MainCamera.transform.localPosition = Vector3.Lerp(this.m_GameCamera.transform.localPosition, this.m_PreViewCamera.transform.position, this.m_PreViewCameraTime);
 		if (this.m_PreViewCameraTime >= 1f)
 		{
@@ -741,9 +735,7 @@ public class cMainGameState
 		{
 			this.m_PreViewCameraTime = 0f;
 		}
-		Vector3 vector = Vector3.Lerp(this.m_GameCamera.transform.localRotation.eulerAngles, this.m_PreViewCamera.transform.rotation.eulerAngles, this.m_PreViewCameraTime);
-		Quaternion localRotation = Quaternion.Euler(vector);
-		this.m_MainCamera.transform.localRotation = localRotation;
+		this.m_MainCamera.transform.localRotation = Quaternion.Euler(Vector3.Lerp(this.m_GameCamera.transform.localRotation.eulerAngles, this.m_PreViewCamera.transform.rotation.eulerAngles, this.m_PreViewCameraTime));
 		this.m_MainCamera.transform.localPosition = Vector3.Lerp(this.m_GameCamera.transform.localPosition, this.m_PreViewCamera.transform.position, this.m_PreViewCameraTime);
 		if (this.m_PreViewCameraTime <= 0f)
 		{
