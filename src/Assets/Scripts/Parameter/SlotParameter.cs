@@ -194,9 +194,7 @@ public class SlotParameter : MonoBehaviour
             value -= sortedList[i].Value;
         }
 
-        int e = UnityEngine.Random.Range(4, 6);
-
-        return (SLOT_KIND)e;
+        return (SLOT_KIND)UnityEngine.Random.Range((int)SLOT_KIND.CHERRY, (int)SLOT_KIND.LONG);
     }
 
     private static List<KeyValuePair<SLOT_KIND, int>> sortByValue(Dictionary<SLOT_KIND, int> dict)
