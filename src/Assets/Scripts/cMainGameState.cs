@@ -578,11 +578,11 @@ public class cMainGameState
 		this.SetState(cMainGameState.STATE.NORMAL);
 	}
 
-	private bool CheckPreView(bool sw)
+	private bool CheckPreView(bool inFever)
 	{
 		if (this.m_ReqPreViewFlg && this.m_KumaAction.CheckPreviewMode())
 		{
-			if (sw)
+			if (inFever)
 			{
 				this.EndFever();
 			}
@@ -882,10 +882,10 @@ public class cMainGameState
 		}
 		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.p_EffFever);
 		this.m_EffFever = gameObject.GetComponent<ParticleEmitter>();
-		Transform transform = Camera.mainCamera.transform.FindChild("EffLocator");
-		if (transform != null)
+		Transform locator = Camera.mainCamera.transform.FindChild("EffLocator");
+		if (locator != null)
 		{
-			this.m_EffFever.transform.parent = transform;
+			this.m_EffFever.transform.parent = locator;
 		}
 	}
 }
