@@ -175,7 +175,7 @@ public class ProductionManager : MonoBehaviour {
 				if(i+1<5){
 					StageManager.Instance.LoadMappieceTexture(i+1);
 				}
-				for (int j=0; j<12;++j ) {
+				for (int j=0; j<StageParameter.pieceCount;++j ) {
 					Data.SetStagePiecePossession(i, j, 1);
 				}
 				Data.SetStagePieceComplete(i, 1);
