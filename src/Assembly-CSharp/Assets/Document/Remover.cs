@@ -59,8 +59,8 @@ public class Remover : MonoBehaviour
 		}
 		
 		if (tag == "kuma") {
-			KumaActionManager d = GameObject.Find ("KumaAction").GetComponent<KumaActionManager> ();
-			d.StartBaloonMode ();
+			KumaActionManager kumaAction = GameObject.Find ("KumaAction").GetComponent<KumaActionManager> ();
+			kumaAction.StartBaloonMode ();
 		}
 
 	}

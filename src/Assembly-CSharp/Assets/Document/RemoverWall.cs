@@ -54,8 +54,8 @@ public class RemoverWall : MonoBehaviour
 		}
 		
 		if (tag == "kuma") {
-			KumaActionManager d = GameObject.Find ("KumaAction").GetComponent<KumaActionManager> ();
-			d.StartBaloonMode ();
+			KumaActionManager kumaAction = GameObject.Find ("KumaAction").GetComponent<KumaActionManager> ();
+			kumaAction.StartBaloonMode ();
 		}
 		
 	}
