@@ -921,12 +921,12 @@ public partial class GUIManager : MonoBehaviour
 	public void onChangeSliderValue()
 	{
 		int lv = LvState.getUraModeLv(LvState.getLv());
-		float sliderValue, damageSpeed;
+		float sliderValue, danceSpeed;
 		if (lv < 0) {
 			lv = 0;
 			uraModeStatusRef.slider.Value = 0.0f;
 			sliderValue = 0.0f;
-			damageSpeed = 1.0f;
+			danceSpeed = 1.0f;
 		}
 		else {
 			
@@ -943,15 +943,15 @@ public partial class GUIManager : MonoBehaviour
 			}
 
 			//Lvによって、踊る回数を決める
-			damageSpeed = (1 + uraModeStatusRef.slider.Value / sliderValue * (ParameterEditor.getUraModeDanceSpeed()[lv] - 1));
+			danceSpeed = (1 + uraModeStatusRef.slider.Value / sliderValue * (ParameterEditor.getUraModeDanceSpeed()[lv] - 1));
 		}
 
-		if (damageSpeed >= ParameterEditor.getUraModeDanceSpeed()[lv]) {
-			damageSpeed = ParameterEditor.getUraModeDanceSpeed()[lv];
+		if (danceSpeed >= ParameterEditor.getUraModeDanceSpeed()[lv]) {
+			danceSpeed = ParameterEditor.getUraModeDanceSpeed()[lv];
 		}
 
-		uraModeSpeedVal = damageSpeed;
-		uraModeStatusRef.text.Text = "x" + damageSpeed.ToString("f2");
+		uraModeSpeedVal = danceSpeed;
+		uraModeStatusRef.text.Text = "x" + danceSpeed.ToString("f2");
 		
 		PlayerPrefs.SetFloat("URA_DANCE_SPEED", uraModeSpeedVal);
 	}
